@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Static front for achievements. Every call does nothing while no Achievements_Base instance is
-/// assigned.
+/// Static front for achievements, backed by the Achievements_Base found in the scene. Every call
+/// does nothing while there is none.
 /// </summary>
 public static class Achievements
 {
@@ -13,6 +13,9 @@ public static class Achievements
     /// </summary>
     public static bool Initialize()
     {
+        if (Instance == null)
+            Instance = Object.FindObjectOfType<Achievements_Base>();
+
         return Instance != null;
     }
 

@@ -28,9 +28,9 @@ public class ExtrasMainMenuWindow : ExtrasWindowBase
     
     protected override void Awake()
     {
-        // Leaderboards and achievements buttons are always hidden before base setup runs.
-        this.LeaderboardsButtonGO.SetActive(false);
-        this.AchievementsButtonGO.SetActive(false);
+        // Leaderboards and achievements buttons are shown only when their platform back end is there.
+        this.LeaderboardsButtonGO.SetActive(Leaderboards.Initialize());
+        this.AchievementsButtonGO.SetActive(Achievements.Initialize());
 
         base.Awake();
     }

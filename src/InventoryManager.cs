@@ -354,7 +354,7 @@ public class InventoryManager : MonoBehaviour, IResettable
     /// Forces the inventory to be hidden or not.
     /// </summary>
     /// <param name="Value">Value that determines if the inventory will be forced to be hidden or not.</param>
-    public void ForceHide(bool Value)
+    public void ForceHide(bool Value = true)
     {
         // Update the forced hide value.
         ForcedHidden = Value;

@@ -46,6 +46,11 @@ public class QuestionWindowManager : WindowManager
 	/// </summary>
 	private int SelectedOptionIndex;
 
+	/// <summary>
+	/// Option selected when the input opens; negative selects DefaultSelection.
+	/// </summary>
+	private int FocusedOptionIndex;
+
     /// <summary>
     /// Time before the selection can be clicked.
     /// </summary>
@@ -78,7 +83,8 @@ public class QuestionWindowManager : WindowManager
 	/// <param name="OptionsStrings">Strings representing the options to choose.</param>
 	/// <param name="InputDelay">Delay time for the question to be answerable.</param>
 	/// <param name="ExitWindowCallback">Callback function to call when the window exits.</param>
-	public void Show(string QuestionString, string[] OptionsStrings, float InputDelay, Action<int> ExitWindowCallback)
+	/// <param name="DefaultFocusedOption">Option selected when the input opens; negative for DefaultSelection.</param>
+	public void Show(string QuestionString, string[] OptionsStrings, float InputDelay, Action<int> ExitWindowCallback, int DefaultFocusedOption = -1)
 	{
         // Initialize the window.
         if (!Initialize())
@@ -111,8 +117,9 @@ public class QuestionWindowManager : WindowManager
             });
         }
 
-        // Remember the exit window callback.
+        // Remember the exit window callback and the option to focus.
         this.ExitWindowCallback = ExitWindowCallback;
+        FocusedOptionIndex = DefaultFocusedOption;
 
         // If a delay time is specified...
         if (InputDelay > 0.0f)
@@ -206,7 +213,7 @@ public class QuestionWindowManager : WindowManager
 		// Enable the interaction, allowing to select the options.
 		SetInteractable(true);
 
-		// Select the default option.
-		DefaultSelection.Select();
+		// Select the focused option, or the default one.
+		(FocusedOptionIndex >= 0 ? OptionsButtons[FocusedOptionIndex] : DefaultSelection).Select();
 	}
 }

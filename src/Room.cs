@@ -200,7 +200,7 @@ public class Room : MonoBehaviour
         UIManager.Instance.TextBoxManager.SetInteractionTextColor(TextColor);
     }
 
-    protected void ShowImage(Image Image, bool Value)
+    protected void ShowImage(Image Image, bool Value = true)
     {
         Image.gameObject.SetActive(Value);
     }
@@ -356,7 +356,10 @@ public class Room : MonoBehaviour
         });
     }
 
-    protected void ShowQuestionWindow(string QuestionString, string[] OptionsStrings, float InputDelay, System.Action<int> ExitWindowCallback)
+    /// <summary>
+    /// Named callers leave out the input delay (none) and may focus another option than the default.
+    /// </summary>
+    protected void ShowQuestionWindow(string QuestionString, string[] OptionsStrings, float InputDelay = 0f, System.Action<int> onOptionSelected = null, int defaultFocusedOption = -1)
     {
         LockRoomInteraction = true;
         CanPause = false;
@@ -368,11 +371,11 @@ public class Room : MonoBehaviour
             CanPause = true;
             UIManager.Instance.InventoryManager.ForceHide(false);
 
-            if (ExitWindowCallback != null)
+            if (onOptionSelected != null)
             {
-                ExitWindowCallback(SelectedOptionIndex);
+                onOptionSelected(SelectedOptionIndex);
             }
-        });
+        }, defaultFocusedOption);
     }
     #endregion
 

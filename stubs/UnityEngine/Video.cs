@@ -1,0 +1,50 @@
+// Stands in for the Unity engine (part: video — no decoder; a video ends after its clip's length).
+namespace UnityEngine.Video
+{
+    public class VideoClip : Object
+    {
+        public VideoClip() { }
+        public double length { get; set; }
+    }
+
+    public class VideoPlayer : Behaviour
+    {
+        public delegate void EventHandler(VideoPlayer source);
+
+        private double m_Time;
+        private int m_StartFrame;
+        private AudioSource m_Target;
+
+        public VideoClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+        public event EventHandler loopPointReached;
+
+        public void Play()
+        {
+            if (clip == null) return;
+            isPlaying = true;
+            m_Time = 0;
+            m_StartFrame = Time.frameCount;
+            EngineHost.Output("[video] started " + clip.name);
+        }
+
+        public void Stop() { isPlaying = false; }
+
+        public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { m_Target = source; }
+
+        internal override void EngineTick()
+        {
+            if (!isPlaying || !enabled || m_StartFrame == Time.frameCount) return;
+            m_Time += Time.deltaTime;
+            if (m_Time < clip.length) return;
+            isPlaying = false;
+            EngineHost.Output("[video] ended " + clip.name);
+            if (loopPointReached == null) return;
+            foreach (EventHandler h in loopPointReached.GetInvocationList())
+            {
+                try { h(this); }
+                catch (System.Exception e) { Messages.Report(e); }
+            }
+        }
+    }
+}
