@@ -94,9 +94,8 @@ public static class GameHost
         }
         catch (Exception E)
         {
-            if (E is TargetInvocationException && E.InnerException != null)
-                E = E.InnerException;
-            EngineHost.Output("[error] " + E.GetType().Name + ": " + E.Message + Environment.NewLine + E.StackTrace);
+            // Game code runs inside frames, where the engine reports its exceptions; this is the command's own.
+            EngineHost.Output("[host] bad command: " + E.Message);
         }
     }
 
@@ -125,7 +124,9 @@ public static class GameHost
         InteractableObject Target = Builder.Interactables.Find(IO => IO != null && IO.name == Name);
         if (Target != null)
         {
-            Input.mousePosition = Target.transform.position;
+            // Moved (by a pixel if already there), so the input reads the mouse as the device in use.
+            Vector3 Spot = Target.transform.position;
+            Input.mousePosition = Input.mousePosition == Spot ? Spot + new Vector3(1, 0, 0) : Spot;
             RunFrames(1);
             Input.SetMouseButton(0, true);
             RunFrames(1);

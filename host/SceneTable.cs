@@ -65,7 +65,10 @@ public static class SceneTable
         bool IsRoom = typeof(Room).IsAssignableFrom(Root);
         if (IsRoom || Root == typeof(MainMenuManager))
         {
-            GameObject CameraGO = Builder.BuildRoot("Main Camera", typeof(Camera), typeof(RadialBlur), typeof(BrightnessGammaEffect), typeof(Grain), typeof(DepthEffect));
+            // The camera effects the code reaches (RadialBlur: transitions; brightness, gamma, grain: settings).
+            GameObject CameraGO = IsRoom
+                ? Builder.BuildRoot("Main Camera", typeof(Camera), typeof(RadialBlur), typeof(BrightnessGammaEffect), typeof(Grain), typeof(DepthEffect))
+                : Builder.BuildRoot("Main Camera", typeof(Camera), typeof(RadialBlur), typeof(BrightnessGammaEffect), typeof(Grain));
             CameraGO.tag = "MainCamera";
             Roots.Add(CameraGO);
             Roots.Add(Builder.BuildRoot("EventSystem", typeof(EventSystem)));
@@ -75,6 +78,8 @@ public static class SceneTable
                 GameObject CanvasGO = Builder.BuildRoot("GameCanvas", typeof(Canvas));
                 CanvasGO.GetComponent<Canvas>().worldCamera = CameraGO.GetComponent<Camera>();
                 Builder.CollisionsGroup = Builder.NewObject("Collisions", CanvasGO.transform).transform;
+                // DepthEffect's container is a rectangle inside the game canvas.
+                CameraGO.transform.Find("RectContainer").SetParent(CanvasGO.transform, false);
                 Roots.Add(CanvasGO);
             }
         }

@@ -24,7 +24,8 @@ public class GameManager : MonoBehaviour
     public TimingManager TimingManager { get; private set; }
 
     /// <summary>
-    /// Room, game canvas and collisions group of the loaded scene; null when the scene has none.
+    /// Room, game canvas and collisions group of the loaded scene; the canvas and group are null when
+    /// the scene has none.
     /// They are found when the scene loads, before its Room starts.
     /// </summary>
     public Room CurrentRoom { get; private set; }
@@ -115,7 +116,13 @@ public class GameManager : MonoBehaviour
 
     private void FindSceneObjects()
     {
-        CurrentRoom = FindObjectOfType<Room>();
+        // A scene without a room (the main menu after the intro) keeps the last one: the UI that
+        // outlives it still asks whether it is paused.
+        Room SceneRoom = FindObjectOfType<Room>();
+        if (SceneRoom != null)
+        {
+            CurrentRoom = SceneRoom;
+        }
 
         GameObject GameCanvasObject = GameObject.Find("GameCanvas");
         GameCanvas = (GameCanvasObject != null ? GameCanvasObject.GetComponent<Canvas>() : null);

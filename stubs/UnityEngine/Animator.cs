@@ -42,8 +42,6 @@ namespace UnityEngine
             m_HasPending = true;
         }
 
-        public void Play(string stateName) { Play(StringToHash(stateName)); }
-
         public T[] GetBehaviours<T>() where T : StateMachineBehaviour
         {
             var found = new List<T>();

@@ -45,7 +45,7 @@ namespace UnityEngine
         public bool isActiveAndEnabled { get { return m_Enabled && !m_Destroyed && m_GameObject != null && m_GameObject.activeInHierarchy; } }
     }
 
-    public class Transform : Component, System.Collections.IEnumerable
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal List<Transform> m_Children = new List<Transform>();
@@ -58,10 +58,9 @@ namespace UnityEngine
             get { return m_Parent == null ? m_LocalPosition : m_Parent.position + m_LocalPosition; }
             set { m_LocalPosition = m_Parent == null ? value : value - m_Parent.position; }
         }
-        public Vector3 eulerAngles { get { return m_Euler; } set { m_Euler = value; } }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
+        internal Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
 
@@ -97,7 +96,6 @@ namespace UnityEngine
             return cur;
         }
 
-        public System.Collections.IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 
         internal void CollectSubtree(List<GameObject> list)
         {

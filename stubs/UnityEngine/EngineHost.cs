@@ -166,6 +166,7 @@ namespace UnityEngine
 
         private static void LoadSceneNow(string name)
         {
+            FlushDestroyQueue();
             foreach (GameObject go in LiveObjects())
                 if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_DontDestroy) DestroyNow(go);
             SceneManager.s_Active = new Scene(name);
@@ -286,6 +287,7 @@ namespace UnityEngine
             {
                 if (s_DataPath == null)
                     s_DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), companyName, productName);
+                Directory.CreateDirectory(s_DataPath); // the engine's folder always exists
                 return s_DataPath;
             }
             set { s_DataPath = value; }

@@ -15,8 +15,7 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
+        public void Use() { }
     }
 
     public class PointerEventData : BaseEventData

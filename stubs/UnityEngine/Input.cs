@@ -52,7 +52,7 @@ namespace UnityEngine
             Held.Clear(); PrevHeld.Clear(); Down.Clear();
             Buttons.Clear(); PrevButtons.Clear(); ButtonsDown.Clear();
             Axes.Clear();
-            mousePosition = Vector3.zero;
+            mousePosition = new Vector3(0, 0, 0);
         }
     }
 

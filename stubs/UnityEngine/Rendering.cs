@@ -115,8 +115,6 @@ namespace UnityEngine
         public Vector2 size { get; set; } = new Vector2(100, 100);
     }
 
-    public class BoxCollider2D : Collider2D { }
-
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }

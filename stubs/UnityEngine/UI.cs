@@ -34,7 +34,6 @@ namespace UnityEngine.UI
         private string m_Shown = "";
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get; set; }
 
         // The stand-in for the screen: an active Text prints its text when it shows a new one.
         internal override void EndOfFrame()
@@ -71,7 +70,6 @@ namespace UnityEngine.UI
         private bool m_Interactable = true;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public ColorBlock colors { get; set; }
 
         public virtual bool IsInteractable()
         {
