@@ -55,14 +55,12 @@ public static class SceneTable
     {
         Type Root = RootType(Name);
         if (Root == null)
-        {
             EngineHost.Output("[host] scene " + Name + ": its script is not in this part of the program (empty scene)");
-            return;
-        }
 
         Builder.Interactables.Clear();
         var Roots = new List<GameObject>();
-        bool IsRoom = typeof(Room).IsAssignableFrom(Root);
+        // An empty scene is a room scene whose room is elsewhere: it keeps the camera and canvas.
+        bool IsRoom = Root == null || typeof(Room).IsAssignableFrom(Root);
         if (IsRoom || Root == typeof(MainMenuManager))
         {
             // The camera effects the code reaches (RadialBlur: transitions; brightness, gamma, grain: settings).
@@ -84,7 +82,8 @@ public static class SceneTable
             }
         }
 
-        Roots.Add(Builder.BuildRoot(Root.Name, Root));
+        if (Root != null)
+            Roots.Add(Builder.BuildRoot(Root.Name, Root));
         Builder.CollisionsGroup = null;
 
         // Built inactive and filled first, so each Awake sees its fields set (Unity's order).

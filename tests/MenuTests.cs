@@ -1,0 +1,237 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 1-6: title screens, main menu, new game, continue, exit window, settings, extras.</summary>
+public class MenuTests : GameTest
+{
+    /// <summary>The game started again on the same save folder.</summary>
+    private void Restart()
+    {
+        GameHost.Install(DataPath);
+        EngineHost.Output = Lines.Add;
+    }
+
+    /// <summary>A save file holding a saved game (in Room, Medal 1) and ending 4 (each unless turned off), read after a restart.</summary>
+    private void SaveGame(Globals.Scenes Room = Globals.Scenes.Intro, bool GameSaved = true, bool Ending = true)
+    {
+        State.IsThereGameState = GameSaved;
+        State.SaveRoom = Room;
+        State.Medal = 1;
+        Game.GameData.Ending4 = (byte)(Ending ? 1 : 0);
+        Game.GameData.TotalPlaythroughs = 2;
+        Assert.Equal(GameData.SaveResult.Success, Game.GameData.Save(true));
+        Restart();
+    }
+
+    /// <summary>The main menu with its buttons shown (after its two-second fade).</summary>
+    private MainMenuButtonsManager ToMainMenu()
+    {
+        Open("MainMenu");
+        Run("wait 3");
+        return Find<MainMenuButtonsManager>();
+    }
+
+    private static bool Active(object Owner, string Name)
+    {
+        object Value = Field<object>(Owner, Name);
+        return (Value as GameObject ?? ((Component)Value).gameObject).activeInHierarchy;
+    }
+
+    private static string WindowState(WindowManager Window)
+    {
+        return Field<object>(Window, "WindowState").ToString();
+    }
+
+    private static AudioSource MusicSource { get { return Field<AudioSource>(SoundManager.Instance, "MusicAudioSource"); } }
+
+    // ============================== jobs
+
+    [Theory, InlineData(false, true), InlineData(true, false)]
+    public void TitleScreensLeadToTheMainMenuWhichShowsContinueOnlyWithASaveAndExtrasOnlyWithAnEnding(bool Saved, bool Ending)
+    {
+        SaveGame(GameSaved: Saved, Ending: Ending);
+
+        Open(null);
+        Run("call TitleScreensManager.LoadNextScene", "wait 3");
+
+        Assert.Equal("MainMenu", SceneName);
+        MainMenuButtonsManager Buttons = Find<MainMenuButtonsManager>();
+        Assert.True(Active(Buttons, "NewGameButton"));
+        Assert.Equal(Saved, Active(Buttons, "LoadGameButton"));
+        Assert.Equal(Ending, Active(Buttons, "ExtrasButton"));
+    }
+
+    [Fact]
+    public void NewGamePlaysTheIntroTextsWithAFreshGameStateThenTheMainMenu()
+    {
+        SaveGame();
+        ToMainMenu();
+        Assert.Equal(1, State.Medal);
+
+        Run("call MainMenuManager.NewGameButtonClick", "wait 2.5");
+
+        Assert.Equal("Intro", SceneName);
+        Assert.Equal(0, State.Medal);
+        Assert.False(State.IsThereGameState);
+        Assert.Equal(Game.GameData.TotalPlaythroughs + 1, State.CurrentPlaythrough);
+        for (int i = 1; i <= 6; i++)
+        {
+            Run("wait 1.2");
+            Assert.True(Shown("[intro_" + i + "]"), "intro_" + i);
+            Run("key Return");
+        }
+        Assert.True(State.GameTimer.Value > System.TimeSpan.Zero);
+        Run("wait 0.5");
+        Assert.Equal("MainMenu", SceneName);
+    }
+
+    [Fact]
+    public void ContinueOpensTheSavedRoomWithTheSavedState()
+    {
+        SaveGame(Globals.Scenes.Office);
+        ToMainMenu();
+
+        Run("call MainMenuManager.LoadGameButtonClick", "wait 2.5");
+
+        Assert.Equal("Office", SceneName);
+        Assert.IsType<Office_Room>(Game.CurrentRoom);
+        Assert.Equal(1, State.Medal);
+        Assert.True(State.IsThereGameState);
+    }
+
+    [Fact]
+    public void ExitWindowCancelClosesItAndConfirmQuits()
+    {
+        MainMenuButtonsManager Buttons = ToMainMenu();
+        ExitWindowManager Exit = Find<ExitWindowManager>();
+
+        Run("call MainMenuManager.ExitGameButtonClick", "wait 0.2");
+        Assert.Equal("Open", WindowState(Exit));
+        Run("call ExitWindowManager.CancelButtonClick", "wait 0.2");
+        Assert.Equal("Hidden", WindowState(Exit));
+        Assert.Same(Field<Button>(Buttons, "NewGameButton").gameObject, EventSystem.current.currentSelectedGameObject);
+        Assert.False(EngineHost.QuitRequested);
+
+        Run("call MainMenuManager.ExitGameButtonClick", "wait 0.2", "call ExitWindowManager.ConfirmButtonClick");
+        Assert.True(EngineHost.QuitRequested);
+    }
+
+    [Fact]
+    public void SettingsAreCreatedWithDefaultsAppliedAtOnceAndSavedWhenTheWindowCloses()
+    {
+        string SettingsPath = Path.Combine(DataPath, "Settings.json");
+        Assert.False(File.Exists(SettingsPath));
+        MainMenuButtonsManager Buttons = ToMainMenu();
+        string Defaults = JsonUtility.ToJson(new GameSettingsData(), true);
+        Assert.Equal(Defaults, JsonUtility.ToJson(JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsPath)), true));
+
+        Run("call MainMenuManager.SettingsButtonClick", "wait 0.2", "call SettingsMusicVolumeFrame.Previous");
+        int Volume = Game.GameSettings.Data.MusicVolume;
+        Assert.Equal(SoundManager.Instance.MusicVolume, Volume);
+        Assert.True(MusicSource.isPlaying);
+        Assert.Equal(Volume / 10f, MusicSource.volume, 4);
+        Assert.Equal(Defaults, File.ReadAllText(SettingsPath));
+
+        Run("key Escape", "wait 0.2");
+        Assert.Equal("Hidden", WindowState(Find<SettingsWindow>()));
+        Assert.Equal(Volume, JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsPath)).MusicVolume);
+        Assert.True(Field<CanvasGroup>(Buttons, "Group").interactable);
+
+        // Applied again at the next start.
+        Restart();
+        Open("MainMenu");
+        Assert.Equal(Volume / 10f, MusicSource.volume, 4);
+    }
+
+    /// <summary>The main menu with an ending (Extras shown) and the extras window open on its menu.</summary>
+    private ExtrasMainMenuWindow OpenExtras(bool Ending1 = false)
+    {
+        Game.GameData.Ending1 = (byte)(Ending1 ? 1 : 0);
+        SaveGame();
+        MainMenuButtonsManager Buttons = ToMainMenu();
+        Assert.True(Active(Buttons, "ExtrasButton"));
+        Run("call MainMenuManager.ExtrasButtonClick", "wait 0.2");
+        ExtrasMainMenuWindow Menu = Find<ExtrasMainMenuWindow>();
+        Assert.Equal("Open", WindowState(Menu));
+        return Menu;
+    }
+
+    [Fact]
+    public void ExtrasBackgroundsGalleryStepsThroughItsEntriesThenReturnsToTheExtrasMenu()
+    {
+        ExtrasMainMenuWindow Menu = OpenExtras();
+        Run("call ExtrasMainMenuWindow.BackgroundButtonClick", "wait 0.2");
+
+        ExtrasBackgroundWindow Gallery = Find<ExtrasBackgroundWindow>();
+        var Entries = Field<System.Array>(Gallery, "BackgroundTexts");
+        Image Background = Field<Image>(Gallery, "BackgroundImage");
+        Assert.False(Active(Menu, "NavigationGO"));
+        for (int i = 1; i < Entries.Length; i++)
+        {
+            Assert.Same(Field<Sprite>(Entries.GetValue(i), "BGSprite"), Background.sprite);
+            Run("key Return");
+        }
+        Run("wait 0.2");
+
+        Assert.Equal("Hidden", WindowState(Gallery));
+        Assert.Equal("Open", WindowState(Menu));
+        Assert.True(Active(Menu, "NavigationGO"));
+    }
+
+    [Theory, InlineData(false), InlineData(true)]
+    public void ExtrasMusicAndVideoButtonsAreLockedUntilTheirEndingThenPlay(bool Reached)
+    {
+        ExtrasMainMenuWindow Menu = OpenExtras(Reached);
+        ExtrasMusicPlayerWindow MusicWindow = Field<ExtrasMusicPlayerWindow>(Menu, "MusicPlayerWindow");
+        ExtrasVideoPlayerWindow VideoWindow = Field<ExtrasVideoPlayerWindow>(Menu, "VideoPlayerWindow");
+        var MusicButton = Field<ExtrasMusicButton[]>(MusicWindow, "MusicButtons")[0];
+        var VideoButton = Field<ExtrasVideoButton[]>(VideoWindow, "VideoButtons")[0];
+        // As the extras prefab flags them: unlocked by ending 1.
+        foreach (object Entry in new object[] { MusicButton, VideoButton })
+            Entry.GetType().GetField("EnabledIfEnding1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Entry, true);
+
+        Run("call ExtrasMainMenuWindow.MusicPlayerButtonClick", "wait 0.2");
+        Assert.Equal(Reached, Field<Button>(MusicButton, "MusicButton").interactable);
+        Assert.Equal(!Reached, Field<Text>(MusicButton, "NameText").text == "???");
+        // A locked button is not interactable: only an unlocked one is clicked.
+        if (Reached)
+        {
+            Run("call ExtrasMusicButton.PlayMusicButtonClick");
+            Assert.Same(Field<AudioClip>(MusicButton, "Music"), MusicSource.clip);
+        }
+        Run("key Escape", "wait 0.2");
+        Assert.Same(Field<AudioClip>(MusicWindow, "MenuMusic"), MusicSource.clip);
+
+        Run("call ExtrasMainMenuWindow.VideoPlayerButtonClick", "wait 0.2");
+        Assert.Equal(Reached, Field<Button>(VideoButton, "VideoButton").interactable);
+        Assert.Equal(!Reached, Field<Text>(VideoButton, "NameText").text == "???");
+        if (Reached)
+        {
+            Run("call ExtrasVideoButton.PlayVideoButtonClick", "wait 0.2");
+            Assert.Contains("[video] started Video", Lines);
+            Assert.Contains("[video] ended Video", Lines);
+        }
+        Run("key Escape", "wait 0.2");
+        Assert.Equal("Open", WindowState(Menu));
+    }
+
+    [Fact]
+    public void ExtrasLeaderboardsShowRankAndTimeOfAnUploadedTimeElseNA()
+    {
+        ExtrasMainMenuWindow Menu = OpenExtras();
+        var Time = new System.TimeSpan(0, 1, 2, 3, 456);
+        Find<PlatformLeaderboards>().UploadTime(Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_2_TIME, Time);
+
+        Run("call ExtrasMainMenuWindow.LeaderboardsButtonClick", "wait 0.2");
+
+        var Frames = Field<LeaderboardFrame[]>(Field<ExtrasLeaderboardsWindow>(Menu, "LeaderboardWindow"), "LeaderboardFrames");
+        for (int i = 0; i < Frames.Length; i++)
+        {
+            bool Uploaded = i == (int)Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_2_TIME;
+            Assert.Equal(Uploaded ? "1" : "N/A", Field<Text>(Frames[i], "RankingValueText").text);
+            Assert.Equal(Uploaded ? Globals.GetFormattedTime(Time) : "N/A", Field<Text>(Frames[i], "TimeValueText").text);
+        }
+    }
+}
