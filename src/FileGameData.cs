@@ -34,14 +34,7 @@ public class FileGameData : GameData
     /// </summary>
     protected override void CreateDefaultGameData()
     {
-        Ending1 = 0;
-        Ending2 = 0;
-        Ending3 = 0;
-        Ending4 = 0;
-        Ending5 = 0;
-        Ending6 = 0;
-        TotalPlaythroughs = 0;
-        ResetGameState();
+        InitializeGameData();
 
         // What the file held is dropped, so nothing of it is kept even if this write fails.
         GameDataBytes = null;

@@ -66,7 +66,7 @@ public abstract class GameData
 
     //=========================================================================
 
-    void InitializeGameData()
+    protected void InitializeGameData()
     {
         Ending1 = 0;
         Ending2 = 0;
