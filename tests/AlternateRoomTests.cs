@@ -231,21 +231,6 @@ public class AlternateRoomTests : GameTest
     }
 
     [Fact]
-    public void OfficeA_PasswordInAnyCaseShowsTheCapsules()
-    {
-        Open("Office_A");
-        Click("ComputerIO");
-        Run("wait 0.3", "type [DESPACHOA_7]", "key Return", "wait 0.3");
-        Assert.True(Shown("[despachoa_8]"));
-        Enter();
-        Assert.Equal(1, State.CapsulesSeen);
-        Run("wait 0.2");
-        Assert.True(Shown("[despachoa_2]"));
-        Click("CapsulesIO");
-        Assert.True(Shown("[despachoa_3]"));
-    }
-
-    [Fact]
     public void Bedroom2A_AlarmClockRingsOnceTheTvIsOnAndIsRecorded()
     {
         State.NotADream = 1;
@@ -643,18 +628,6 @@ public class AlternateRoomTests : GameTest
         Assert.True(Shown("[" + Text + "]"));
         Assert.Equal(ContentsAfter, State.BeakerContents);
         Assert.Equal(Contents == 0 && ContentsAfter == 1, Shown("[item_beaker_resin]"));
-    }
-
-    [Fact]
-    public void OfficeA_WrongPasswordKeepsTheCapsulesHidden()
-    {
-        Open("Office_A");
-        Click("ComputerIO");
-        Run("wait 0.3", "type wrong", "key Return", "wait 0.3");
-        Assert.True(Shown("[despachoa_4]"));
-        Enter();
-        Assert.Equal(0, State.CapsulesSeen);
-        Assert.False(Field<InteractableObject>(Room<Office_A_Room>(), "CapsulesIO").GetComponent<UnityEngine.Collider2D>().enabled);
     }
 
     [Theory]

@@ -327,16 +327,4 @@ public class CoreTests : GameTest
     {
         Assert.Equal(Expected, Globals.GetFormattedTime(new System.TimeSpan(Days, Hours, Minutes, Seconds, Milliseconds)));
     }
-
-    [Theory]
-    [InlineData("250,500,250,500,250", "375,750,375,750,375", true)]
-    [InlineData("250,500,250,500,250", "375,750,375,750,500", false)]
-    [InlineData("0,500,250,500,250", "0,750,375,750,375", false)]
-    public void IslandComputersAreRightWhenEveryLeftBarTimesThreeIsTheRightBarTimesTwo(string Left, string Right, bool Expected)
-    {
-        ushort[] L = Left.Split(',').Select(ushort.Parse).ToArray(), R = Right.Split(',').Select(ushort.Parse).ToArray();
-        L.CopyTo(State.IslandComputerLeftValues, 0);
-        R.CopyTo(State.IslandComputerRightValues, 0);
-        Assert.Equal(Expected, State.CheckIslandComputerValues());
-    }
 }

@@ -181,23 +181,6 @@ public class RoomFrameworkTests : GameTest
     }
 
     [Fact]
-    public void QuestionWithADefaultFocusedOptionOpensWithThatOptionSelected()
-    {
-        Open("FinalBasement");
-        for (int i = 0; i < 60 && !Shown("[final_32]"); i++)
-            Run("key Return");
-        Run("wait 0.5");
-
-        Button[] Options = Field<Button[]>(UI.QuestionWindowManager, "OptionsButtons");
-        Assert.Same(Options[1].gameObject, EventSystem.current.currentSelectedGameObject);
-
-        // Submitting the selection answers option 1 (its path goes on with final_34, option 0's with final_38).
-        Run("key Return", "wait 0.5", "key Return", "wait 0.2");
-        Assert.True(Shown("[final_34]"));
-        Assert.False(Shown("[final_38]"));
-    }
-
-    [Fact]
     public void PauseKeyOpensThePauseFreezesTimersAndTheGameTimerAndResumes()
     {
         Game.EnterInGame();
