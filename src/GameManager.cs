@@ -24,9 +24,8 @@ public class GameManager : MonoBehaviour
     public TimingManager TimingManager { get; private set; }
 
     /// <summary>
-    /// Room, game canvas and collisions group of the loaded scene; the canvas and group are null when
-    /// the scene has none.
-    /// They are found when the scene loads, before its Room starts.
+    /// Room, game canvas and collisions group of the loaded scene, found when the scene loads,
+    /// before its Room starts; the canvas and group are null when the scene has none.
     /// </summary>
     public Room CurrentRoom { get; private set; }
     public Canvas GameCanvas { get; private set; }
