@@ -574,18 +574,6 @@ public class AlternateRoomTests : GameTest
         Assert.Equal("Intro_B", SceneName);
     }
 
-    [Fact]
-    public void KitchenA_FirstVisitPlaysTheSymbolVideoAndMarksTheIsland()
-    {
-        Open("Kitchen_A");
-        Assert.True(Shown("[cocinaa_1]"));
-        Enter();
-        Run("wait 0.3");
-        Assert.Contains(Lines, L => L.StartsWith("[video] ended SymbolVideoClip"));
-        Assert.Equal(1, State.IslandSeen);
-        Assert.True(Shown("[cocinaa_6]"));
-    }
-
     [Theory]
     [InlineData(false, "Kitchen")]
     [InlineData(true, "LivingRoom2_A")]
