@@ -52,7 +52,6 @@ namespace UnityEngine
         internal Vector3 m_LocalPosition;
         internal Vector3 m_Euler;
 
-        public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 position
         {
             get { return m_Parent == null ? m_LocalPosition : m_Parent.position + m_LocalPosition; }
@@ -61,7 +60,6 @@ namespace UnityEngine
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
         internal Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
-        public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }

@@ -30,10 +30,8 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return Down.Contains(key); }
-        public static bool GetMouseButton(int button) { return Buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return ButtonsDown.Contains(button); }
         public static float GetAxis(string axisName) { float v; return Axes.TryGetValue(axisName, out v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         internal static void BeginFrame()
         {

@@ -60,8 +60,6 @@ namespace UnityEngine.UI
     [Serializable]
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
     }
 
     public class Selectable : UIBehaviour
@@ -119,7 +117,6 @@ namespace UnityEngine.UI
         private string m_Text = "";
         private bool m_AllSelected;
 
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
         public string text { get { return m_Text; } set { m_Text = value ?? ""; UpdateLabel(); } }
         public bool isFocused { get { return EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject; } }
 
