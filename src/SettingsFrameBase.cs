@@ -36,12 +36,6 @@ public abstract class SettingsFrameBase : MonoBehaviour
     private bool IsFrameEnabled;
 
     /// <summary>
-    /// Set when the horizontal input has changed the value, so holding it changes the value once;
-    /// cleared when the input returns to the centre.
-    /// </summary>
-    private bool IsButtonPressed;
-
-    /// <summary>
     /// A frame switched off in the settings window is skipped by it.
     /// </summary>
     public bool IsVisible { get { return this.gameObject.activeSelf; } }
@@ -83,22 +77,12 @@ public abstract class SettingsFrameBase : MonoBehaviour
         if (!this.IsFrameEnabled)
             return;
 
+        // The horizontal input is set only in the frame it is pressed, so a held key steps once.
         float Horizontal = InputManager.Instance.UIHorizontal;
-        if (this.IsButtonPressed)
-        {
-            if (Mathf.Abs(Horizontal) <= 0.5f)
-                this.IsButtonPressed = false;
-        }
-        else if (Horizontal > 0.5f)
-        {
+        if (Horizontal > 0.5f)
             this.Next();
-            this.IsButtonPressed = true;
-        }
         else if (Horizontal < -0.5f)
-        {
             this.Previous();
-            this.IsButtonPressed = true;
-        }
     }
 
     /// <summary>
