@@ -8,14 +8,6 @@ using Xunit;
 /// </summary>
 public class AlternateRoomTests : GameTest
 {
-    public override void Dispose()
-    {
-        // A command the host could not carry out (no such hotspot or button) is a failure too.
-        string Bad = Lines.FirstOrDefault(L => L.StartsWith("[host]") && !L.Contains("empty scene"));
-        base.Dispose();
-        Assert.True(Bad == null, Bad);
-    }
-
     /// <summary>Clicks Name, then presses Return once per Returns (each after a short wait).</summary>
     private void Click(string Name, int Returns = 0)
     {
@@ -27,12 +19,6 @@ public class AlternateRoomTests : GameTest
     {
         for (int i = 0; i < Returns; i++)
             Run("key Return", "wait 0.1");
-    }
-
-    /// <summary>Closes an item pop-up (it takes input after its one-second wait).</summary>
-    private void CloseItem()
-    {
-        Run("wait 1.1", "key Return", "wait 0.1");
     }
 
     /// <summary>Numeric window: for each digit, Steps[i] presses up (down when negative), then the next digit.</summary>
@@ -52,11 +38,6 @@ public class AlternateRoomTests : GameTest
     private void Answer(int Option)
     {
         Run("wait 0.3", "click OptionsButtons[" + Option + "]", "wait 0.3");
-    }
-
-    private static T Room<T>() where T : Room
-    {
-        return Find<T>();
     }
 
     private static bool Active(Room Owner, string Image)
@@ -105,7 +86,7 @@ public class AlternateRoomTests : GameTest
         Assert.True(Shown("[pasilloa_8]"));
         Enter();
         Assert.Equal(1, State.Speaker);
-        Assert.False(Active(Room<Corridor_A_Room>(), "SpeakerBGImage"));
+        Assert.False(Active(Find<Corridor_A_Room>(), "SpeakerBGImage"));
         Click("SpeakerIO"); // with both clues (alarm clock and speaker) it says more
         Run("wait 0.3");
         Assert.True(Shown("[pasilloa_9]"));
@@ -174,7 +155,7 @@ public class AlternateRoomTests : GameTest
         Assert.True(Shown("[sotano_3]"));
         Run("wait 3");
         Assert.True(Shown("[sotano_4]"));
-        var Fans = SoundManager.Instance.FindPlayingClipInSoundAudioSources(Field<UnityEngine.AudioClip>(Room<Basement2_A_Room>(), "FansAudioClip"));
+        var Fans = SoundManager.Instance.FindPlayingClipInSoundAudioSources(Field<UnityEngine.AudioClip>(Find<Basement2_A_Room>(), "FansAudioClip"));
         Assert.Null(Fans);
         Enter();
         Assert.Equal(3, State.Medal);
@@ -199,7 +180,7 @@ public class AlternateRoomTests : GameTest
         Open("Island_A");
         Click("ComputerRightIO");
         Assert.Equal("IslandComputer_A", SceneName);
-        var Computer = Room<IslandComputer_A_Room>();
+        var Computer = Find<IslandComputer_A_Room>();
         Assert.Equal("x2.0", Field<Text>(Computer, "MultiplierValueText").text);
         Click("DownIO");
         Click("LeftIO"); // wraps to the last bar
@@ -216,13 +197,13 @@ public class AlternateRoomTests : GameTest
         Values(State.IslandComputerLeftValues, 250, 250, 500, 500, 250);
         Values(State.IslandComputerRightValues, 375, 375, 750, 750, 250);
         Open("Island_A");
-        Assert.False(Active(Room<Island_A_Room>(), "IslandPortalOnBGImage"));
+        Assert.False(Active(Find<Island_A_Room>(), "IslandPortalOnBGImage"));
         Click("ComputerRightIO");
         Click("LeftIO");
         Click("UpIO");
         Assert.Contains(Lines, L => L.Contains("PortalAudioClip"));
         Click("IslandAIO");
-        Assert.True(Active(Room<Island_A_Room>(), "IslandPortalOnBGImage"));
+        Assert.True(Active(Find<Island_A_Room>(), "IslandPortalOnBGImage"));
         Click("PortalIO", 1);
         Assert.True(Shown("[island_a_5]"));
         Answer(1);
@@ -238,7 +219,7 @@ public class AlternateRoomTests : GameTest
         Open("Bedroom2_A");
         Click("AlarmClockIO");
         Assert.True(Shown("[dorm2a_9]"));
-        var Room2 = Room<Bedroom2_A_Room>();
+        var Room2 = Find<Bedroom2_A_Room>();
         var Alarm = Field<UnityEngine.AudioClip>(Room2, "AlarmClockAudioClip");
         Assert.NotNull(SoundManager.Instance.FindPlayingClipInSoundAudioSources(Alarm));
         Enter();
@@ -276,7 +257,7 @@ public class AlternateRoomTests : GameTest
     {
         State.CapsulesSeen = 1;
         Open("Entrance_A");
-        Assert.False(Active(Room<Entrance_A_Room>(), "BranchesBGImage"));
+        Assert.False(Active(Find<Entrance_A_Room>(), "BranchesBGImage"));
         Run("click ExitAIO"); // Intro_A is an empty scene here: no waiting in it
         Assert.Equal("Intro_A", SceneName);
     }
@@ -349,10 +330,10 @@ public class AlternateRoomTests : GameTest
     {
         Open("OldSchoolInterior_Room");
         Click("TextPlaqueIO");
-        Assert.True(Active(Room<OldSchoolInterior_Room>(), "TextPlaqueBGImage"));
+        Assert.True(Active(Find<OldSchoolInterior_Room>(), "TextPlaqueBGImage"));
         Assert.True(Shown("[oldschool_interior_2]"));
         Enter();
-        Assert.False(Active(Room<OldSchoolInterior_Room>(), "TextPlaqueBGImage"));
+        Assert.False(Active(Find<OldSchoolInterior_Room>(), "TextPlaqueBGImage"));
         Click("DoorsIO");
         Run("wait 1.2");
         Assert.Equal("OldSchool", SceneName);
@@ -600,7 +581,7 @@ public class AlternateRoomTests : GameTest
             Answer(0);
         Run("wait 1.2");
         Assert.Equal("Entrance2_A", SceneName);
-        Assert.False(Active(Room<Entrance2_A_Room>(), "MetallicDoorBGImage"));
+        Assert.False(Active(Find<Entrance2_A_Room>(), "MetallicDoorBGImage"));
     }
 
     [Theory]

@@ -9,13 +9,6 @@ public class CoreTests : GameTest
 {
     private string SavePath { get { return Path.Combine(DataPath, "Game.sav"); } }
 
-    /// <summary>The game started again on the same save folder.</summary>
-    private void Restart()
-    {
-        GameHost.Install(DataPath);
-        EngineHost.Output = Lines.Add;
-    }
-
     /// <summary>Every public value of the game data and its game state, as text.</summary>
     private static string Snapshot()
     {

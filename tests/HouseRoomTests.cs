@@ -21,12 +21,6 @@ public class HouseRoomTests : GameTest
         Run("key Return", "wait 0.2");
     }
 
-    /// <summary>Waits out the item pop-up's delay and closes it with Interact.</summary>
-    private void CloseItem()
-    {
-        Run("wait 1.2", "key Return", "wait 0.2");
-    }
-
     /// <summary>True when a clip named Clip started playing (an [audio] line).</summary>
     private bool Heard(string Clip)
     {

@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>Jobs 1-6: title screens, main menu, new game, continue, exit window, settings, extras.</summary>
 public class MenuTests : GameTest
 {
-    /// <summary>The game started again on the same save folder.</summary>
-    private void Restart()
-    {
-        GameHost.Install(DataPath);
-        EngineHost.Output = Lines.Add;
-    }
-
     /// <summary>A save file holding a saved game (in Room, Medal 1) and ending 4 (each unless turned off), read after a restart.</summary>
     private void SaveGame(Globals.Scenes Room = Globals.Scenes.Intro, bool GameSaved = true, bool Ending = true)
     {
@@ -37,11 +30,6 @@ public class MenuTests : GameTest
     {
         object Value = Field<object>(Owner, Name);
         return (Value as GameObject ?? ((Component)Value).gameObject).activeInHierarchy;
-    }
-
-    private static string WindowState(WindowManager Window)
-    {
-        return Field<object>(Window, "WindowState").ToString();
     }
 
     private static AudioSource MusicSource { get { return Field<AudioSource>(SoundManager.Instance, "MusicAudioSource"); } }

@@ -12,11 +12,6 @@ public class RoomFrameworkTests : GameTest
 {
     private static UIManager UI { get { return UIManager.Instance; } }
 
-    private static string WindowState(WindowManager Window)
-    {
-        return Field<object>(Window, "WindowState").ToString();
-    }
-
     private static sbyte[] EnteredDigits()
     {
         return Field<sbyte[]>(UI.NumericInputManager, "CurrentCode");
