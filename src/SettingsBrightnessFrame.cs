@@ -14,7 +14,7 @@ public class SettingsBrightnessFrame : SettingsFrameBase
     {
         this.Data.Brightness = Step(this.Data.Brightness, Direction, 10);
 
-        BrightnessGammaEffect Effect = Camera.main != null ? Camera.main.GetComponent<BrightnessGammaEffect>() : null;
+        BrightnessGammaEffect Effect = GetCameraEffect<BrightnessGammaEffect>();
         if (Effect != null)
             Effect.Brightness = this.Data.Brightness * 0.1f;
 

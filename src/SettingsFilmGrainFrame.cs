@@ -15,7 +15,7 @@ public class SettingsFilmGrainFrame : SettingsFrameBase
     {
         this.Data.FilmGrain = Step(this.Data.FilmGrain, Direction, 2);
 
-        Grain Effect = Camera.main != null ? Camera.main.GetComponent<Grain>() : null;
+        Grain Effect = GetCameraEffect<Grain>();
         if (Effect != null)
             Effect.GrainIntensity = this.Data.FilmGrain * 0.01f;
 

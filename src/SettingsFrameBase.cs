@@ -147,6 +147,14 @@ public abstract class SettingsFrameBase : MonoBehaviour
     }
 
     /// <summary>
+    /// The main camera's image effect T, or null when there is none to apply the value to.
+    /// </summary>
+    protected static T GetCameraEffect<T>() where T : Component
+    {
+        return Camera.main != null ? Camera.main.GetComponent<T>() : null;
+    }
+
+    /// <summary>
     /// Value moved by Direction and kept within 0..Max.
     /// </summary>
     protected static int Step(int Value, int Direction, int Max)

@@ -14,7 +14,7 @@ public class SettingsGammaFrame : SettingsFrameBase
     {
         this.Data.Gamma = Step(this.Data.Gamma, Direction, 10);
 
-        BrightnessGammaEffect Effect = Camera.main != null ? Camera.main.GetComponent<BrightnessGammaEffect>() : null;
+        BrightnessGammaEffect Effect = GetCameraEffect<BrightnessGammaEffect>();
         if (Effect != null)
             Effect.Gamma = this.Data.Gamma * 0.1f;
 
