@@ -142,6 +142,8 @@ public static class GameHost
             EngineHost.Output("[host] click: no interactable or active button named " + Name);
             return;
         }
+        if (IsLocked(Found, "click " + Name))
+            return;
         RunInFrame(ButtonFound.onClick.Invoke);
     }
 
@@ -152,9 +154,23 @@ public static class GameHost
         RunFrames(1);
     }
 
-    /// <summary>Invokes the parameterless method of an active component: "Type.Method".</summary>
+    /// <summary>True, and says so, when Owner holds a Button that is not interactable: pressing it does nothing.</summary>
+    private static bool IsLocked(GameObject Owner, string What)
+    {
+        Button Pressed = Owner.GetComponent<Button>();
+        if (Pressed == null || Pressed.interactable)
+            return false;
+        EngineHost.Output("[host] " + What + ": its button is not interactable, nothing happens");
+        return true;
+    }
+
+    /// <summary>Invokes the parameterless method of an active component: "Type.Method", or "Type.Method OBJECT" for the one on the active object OBJECT.</summary>
     public static void Call(string What)
     {
+        int Space = What.IndexOf(' ');
+        string ObjectName = Space < 0 ? null : What.Substring(Space + 1).Trim();
+        if (Space >= 0)
+            What = What.Substring(0, Space);
         int Dot = What.LastIndexOf('.');
         string TypeName = What.Substring(0, Dot), MethodName = What.Substring(Dot + 1);
         Type T = typeof(Room).Assembly.GetType(TypeName) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + TypeName);
@@ -163,12 +179,15 @@ public static class GameHost
             EngineHost.Output("[host] call: no component type " + TypeName);
             return;
         }
-        Object Target = Object.FindObjectOfType(T);
+        GameObject Named = ObjectName != null ? GameObject.Find(ObjectName) : null;
+        Object Target = ObjectName == null ? Object.FindObjectOfType(T) : Named != null ? Named.GetComponent(T) : null;
         if (Target == null)
         {
-            EngineHost.Output("[host] call: no active " + TypeName);
+            EngineHost.Output("[host] call: no active " + TypeName + (ObjectName == null ? "" : " on " + ObjectName));
             return;
         }
+        if (IsLocked(((Component)Target).gameObject, "call " + What))
+            return;
         MethodInfo Method = null;
         for (Type Owner = T; Owner != null && Method == null; Owner = Owner.BaseType)
             Method = Owner.GetMethod(MethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);

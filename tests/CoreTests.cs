@@ -118,17 +118,6 @@ public class CoreTests : GameTest
         Assert.True(State.IsThereGameState);
     }
 
-    /// <summary>Plays Street_Room (ending 3) from the start of play to its last page, where FinishGame runs.</summary>
-    private void PlayEnding3()
-    {
-        Game.EnterInGame();
-        Open("Street_Room");
-        for (int i = 0; i < 5; i++)
-            Run("wait 0.3", "key Return");
-        Run("wait 0.5", "key Return", "wait 0.3", "key Return", "wait 0.3");
-        Assert.Equal("FINALCALIFICACION", SceneName);
-    }
-
     [Theory, InlineData(false), InlineData(true)]
     public void FinishGameRecordsTheEndingPlaythroughsAchievementsAndTimeAndSaves(bool AllOtherEndingsAndTenPlaythroughs)
     {

@@ -134,9 +134,8 @@ public class MenuTests : GameTest
     }
 
     /// <summary>The main menu with an ending (Extras shown) and the extras window open on its menu.</summary>
-    private ExtrasMainMenuWindow OpenExtras(bool Ending1 = false)
+    private ExtrasMainMenuWindow OpenExtras()
     {
-        Game.GameData.Ending1 = (byte)(Ending1 ? 1 : 0);
         SaveGame();
         MainMenuButtonsManager Buttons = ToMainMenu();
         Assert.True(Active(Buttons, "ExtrasButton"));
@@ -168,58 +167,47 @@ public class MenuTests : GameTest
         Assert.True(Active(Menu, "NavigationGO"));
     }
 
-    [Theory, InlineData(false), InlineData(true)]
-    public void ExtrasMusicAndVideoButtonsAreLockedUntilTheirEndingThenPlay(bool Reached)
+    [Fact]
+    public void ExtrasUnlockWhatTheEndingReachedInAnEarlierStartUnlocksAndShowItsTimeAndAchievement()
     {
-        ExtrasMainMenuWindow Menu = OpenExtras(Reached);
-        ExtrasMusicPlayerWindow MusicWindow = Field<ExtrasMusicPlayerWindow>(Menu, "MusicPlayerWindow");
-        ExtrasVideoPlayerWindow VideoWindow = Field<ExtrasVideoPlayerWindow>(Menu, "VideoPlayerWindow");
-        var MusicButton = Field<ExtrasMusicButton[]>(MusicWindow, "MusicButtons")[0];
-        var VideoButton = Field<ExtrasVideoButton[]>(VideoWindow, "VideoButtons")[0];
-        // As the extras prefab flags them: unlocked by ending 1.
-        foreach (object Entry in new object[] { MusicButton, VideoButton })
-            Entry.GetType().GetField("EnabledIfEnding1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Entry, true);
+        PlayEnding3();
+        System.TimeSpan Time = State.GameTimer.Value;
 
+        Restart();
+        Open(null);
+        Run("call TitleScreensManager.LoadNextScene", "wait 3", "call MainMenuManager.ExtrasButtonClick", "wait 0.2");
+        ExtrasMainMenuWindow Menu = Find<ExtrasMainMenuWindow>();
+
+        // Ending 3 unlocks the first entry of each player; the second is locked and pressing it does nothing.
         Run("call ExtrasMainMenuWindow.MusicPlayerButtonClick", "wait 0.2");
-        Assert.Equal(Reached, Field<Button>(MusicButton, "MusicButton").interactable);
-        Assert.Equal(!Reached, Field<Text>(MusicButton, "NameText").text == "???");
-        // A locked button is not interactable: only an unlocked one is clicked.
-        if (Reached)
-        {
-            Run("call ExtrasMusicButton.PlayMusicButtonClick");
-            Assert.Same(Field<AudioClip>(MusicButton, "Music"), MusicSource.clip);
-        }
-        Run("key Escape", "wait 0.2");
+        ExtrasMusicPlayerWindow MusicWindow = Field<ExtrasMusicPlayerWindow>(Menu, "MusicPlayerWindow");
+        var Music = Field<ExtrasMusicButton[]>(MusicWindow, "MusicButtons");
+        Assert.Equal(new[] { Game.LocalizationManager.GetText("music_1"), "???" }, Music.Select(Entry => Field<Text>(Entry, "NameText").text));
+        Run("call ExtrasMusicButton.PlayMusicButtonClick MusicButtons[1]");
         Assert.Same(Field<AudioClip>(MusicWindow, "MenuMusic"), MusicSource.clip);
+        Run("call ExtrasMusicButton.PlayMusicButtonClick MusicButtons[0]");
+        Assert.Same(Field<AudioClip>(Music[0], "Music"), MusicSource.clip);
+        Run("key Escape", "wait 0.2");
 
         Run("call ExtrasMainMenuWindow.VideoPlayerButtonClick", "wait 0.2");
-        Assert.Equal(Reached, Field<Button>(VideoButton, "VideoButton").interactable);
-        Assert.Equal(!Reached, Field<Text>(VideoButton, "NameText").text == "???");
-        if (Reached)
-        {
-            Run("call ExtrasVideoButton.PlayVideoButtonClick", "wait 0.2");
-            Assert.Contains("[video] started Video", Lines);
-            Assert.Contains("[video] ended Video", Lines);
-        }
+        var Videos = Field<ExtrasVideoButton[]>(Field<ExtrasVideoPlayerWindow>(Menu, "VideoPlayerWindow"), "VideoButtons");
+        Assert.Equal(new[] { Game.LocalizationManager.GetText("video_1"), "???" }, Videos.Select(Entry => Field<Text>(Entry, "NameText").text));
+        Run("call ExtrasVideoButton.PlayVideoButtonClick VideoButtons[1]", "wait 0.2");
+        Assert.DoesNotContain("[video] started Video", Lines);
+        Run("call ExtrasVideoButton.PlayVideoButtonClick VideoButtons[0]", "wait 0.2");
+        Assert.Contains("[video] ended Video", Lines);
+        Assert.Equal(2, Lines.RemoveAll(Line => Line.StartsWith("[host]") && Line.EndsWith("not interactable, nothing happens")));
         Run("key Escape", "wait 0.2");
-        Assert.Equal("Open", WindowState(Menu));
-    }
-
-    [Fact]
-    public void ExtrasLeaderboardsShowRankAndTimeOfAnUploadedTimeElseNA()
-    {
-        ExtrasMainMenuWindow Menu = OpenExtras();
-        var Time = new System.TimeSpan(0, 1, 2, 3, 456);
-        Find<PlatformLeaderboards>().UploadTime(Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_2_TIME, Time);
 
         Run("call ExtrasMainMenuWindow.LeaderboardsButtonClick", "wait 0.2");
-
         var Frames = Field<LeaderboardFrame[]>(Field<ExtrasLeaderboardsWindow>(Menu, "LeaderboardWindow"), "LeaderboardFrames");
         for (int i = 0; i < Frames.Length; i++)
         {
-            bool Uploaded = i == (int)Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_2_TIME;
-            Assert.Equal(Uploaded ? "1" : "N/A", Field<Text>(Frames[i], "RankingValueText").text);
-            Assert.Equal(Uploaded ? Globals.GetFormattedTime(Time) : "N/A", Field<Text>(Frames[i], "TimeValueText").text);
+            bool Reached = i == (int)Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_3_TIME;
+            Assert.Equal(Reached ? "1" : "N/A", Field<Text>(Frames[i], "RankingValueText").text);
+            Assert.Equal(Reached ? Globals.GetFormattedTime(Time) : "N/A", Field<Text>(Frames[i], "TimeValueText").text);
         }
+        Run("key Escape", "wait 0.2", "call ExtrasMainMenuWindow.AchievementsButtonClick");
+        Assert.Contains("[log] Achievements unlocked: GotEnding3", Lines);
     }
 }

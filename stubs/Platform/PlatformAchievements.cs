@@ -1,6 +1,8 @@
 // Stand-in for the platform's achievements service (the store's achievements API): keeps the
-// unlocked achievements in memory and prints them instead of showing the platform's overlay.
+// unlocked achievements in a file, as the platform keeps them between starts, and prints them
+// instead of showing the platform's overlay.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +18,17 @@ public class PlatformAchievements : Achievements_Base
     /// </summary>
     public IReadOnlyList<string> Unlocked { get { return this._Unlocked; } }
 
+    /// <summary>
+    /// The records: one unlocked achievement a line.
+    /// </summary>
+    private static string RecordsPath { get { return Path.Combine(Application.persistentDataPath, "Achievements.txt"); } }
+
+    private void Awake()
+    {
+        if (File.Exists(RecordsPath))
+            this._Unlocked.AddRange(File.ReadAllLines(RecordsPath));
+    }
+
     public override void Show()
     {
         Debug.Log("Achievements unlocked: " + (this._Unlocked.Count == 0 ? "none" : string.Join(", ", this._Unlocked)));
@@ -24,6 +37,7 @@ public class PlatformAchievements : Achievements_Base
     public override void ResetStats()
     {
         this._Unlocked.Clear();
+        File.WriteAllLines(RecordsPath, this._Unlocked);
         Debug.Log("Achievements reset");
     }
 
@@ -43,6 +57,7 @@ public class PlatformAchievements : Achievements_Base
             return;
 
         this._Unlocked.Add(Achievement);
+        File.WriteAllLines(RecordsPath, this._Unlocked);
         Debug.Log("Achievement unlocked: " + Achievement);
     }
 }

@@ -1,8 +1,11 @@
 // Stand-in for the platform's leaderboards service (the store's leaderboards API): keeps the
-// uploaded times of each board in memory, ranks them (lower is better) and prints them instead of
-// showing the platform's overlay. There is one player, whose entry is their best time.
+// uploaded times of each board in a file, as the platform keeps them between starts, ranks them
+// (lower is better) and prints them instead of showing the platform's overlay. There is one
+// player, whose entry is their last uploaded time, ranked among the stored ones.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -16,6 +19,28 @@ public class PlatformLeaderboards : Leaderboards_Base
     private readonly Dictionary<LeaderBoards, List<TimeSpan>> Boards = new Dictionary<LeaderBoards, List<TimeSpan>>();
 
     /// <summary>
+    /// The player's entry on each board: the last uploaded time.
+    /// </summary>
+    private readonly Dictionary<LeaderBoards, TimeSpan> Entries = new Dictionary<LeaderBoards, TimeSpan>();
+
+    /// <summary>
+    /// The records: one upload a line ("BOARD TICKS"), in upload order.
+    /// </summary>
+    private static string RecordsPath { get { return Path.Combine(Application.persistentDataPath, "Leaderboards.txt"); } }
+
+    private void Awake()
+    {
+        if (!File.Exists(RecordsPath))
+            return;
+
+        foreach (string Line in File.ReadAllLines(RecordsPath))
+        {
+            string[] Parts = Line.Split(' ');
+            this.Add((LeaderBoards)Enum.Parse(typeof(LeaderBoards), Parts[0]), TimeSpan.FromTicks(long.Parse(Parts[1])));
+        }
+    }
+
+    /// <summary>
     /// The uploaded times of a board, lowest (best) first; empty when nothing was uploaded.
     /// </summary>
     public IReadOnlyList<TimeSpan> GetTimes(LeaderBoards Leaderboard)
@@ -24,7 +49,19 @@ public class PlatformLeaderboards : Leaderboards_Base
         return this.Boards.TryGetValue(Leaderboard, out Times) ? Times : new List<TimeSpan>();
     }
 
-    public override void UploadTime(LeaderBoards Leaderboard, TimeSpan Time)
+    /// <summary>
+    /// The rank of Time among the board's times: one more than the lower times, so an equal time
+    /// shares the rank.
+    /// </summary>
+    private int Rank(LeaderBoards Leaderboard, TimeSpan Time)
+    {
+        return this.GetTimes(Leaderboard).Count(Uploaded => Uploaded < Time) + 1;
+    }
+
+    /// <summary>
+    /// Inserts Time after the lower times, so the list stays ranked, and makes it the player's entry.
+    /// </summary>
+    private void Add(LeaderBoards Leaderboard, TimeSpan Time)
     {
         List<TimeSpan> Times;
         if (!this.Boards.TryGetValue(Leaderboard, out Times))
@@ -33,11 +70,17 @@ public class PlatformLeaderboards : Leaderboards_Base
             this.Boards.Add(Leaderboard, Times);
         }
 
-        // Inserted after the lower times, so the list stays ranked and an equal time shares the rank.
-        int Index = Times.FindLastIndex(Uploaded => Uploaded < Time) + 1;
-        Times.Insert(Index, Time);
+        Times.Insert(this.Rank(Leaderboard, Time) - 1, Time);
+        this.Entries[Leaderboard] = Time;
+    }
 
-        Debug.Log(Leaderboard + ": uploaded " + Time + ", rank " + (Index + 1) + " of " + Times.Count + ", best " + Times[0]);
+    public override void UploadTime(LeaderBoards Leaderboard, TimeSpan Time)
+    {
+        this.Add(Leaderboard, Time);
+        File.AppendAllText(RecordsPath, Leaderboard + " " + Time.Ticks + "\n");
+
+        IReadOnlyList<TimeSpan> Times = this.GetTimes(Leaderboard);
+        Debug.Log(Leaderboard + ": uploaded " + Time + ", rank " + this.Rank(Leaderboard, Time) + " of " + Times.Count + ", best " + Times[0]);
     }
 
     public override void Show(LeaderBoards Leaderboard)
@@ -51,12 +94,12 @@ public class PlatformLeaderboards : Leaderboards_Base
     }
 
     /// <summary>
-    /// The player's entry is their best time, so it heads the board: Ranking 1, or -1 when nothing
-    /// was uploaded. Calls back at once.
+    /// The player's entry with its rank among the stored times, or Ranking -1 when nothing was
+    /// uploaded. Calls back at once.
     /// </summary>
     public override void GetScoreInfo(LeaderBoards Leaderboard, Action<ScoreInfo> FinishCallback)
     {
-        IReadOnlyList<TimeSpan> Times = this.GetTimes(Leaderboard);
-        FinishCallback(Times.Count == 0 ? new ScoreInfo(-1, TimeSpan.Zero) : new ScoreInfo(1, Times[0]));
+        TimeSpan Entry;
+        FinishCallback(this.Entries.TryGetValue(Leaderboard, out Entry) ? new ScoreInfo(this.Rank(Leaderboard, Entry), Entry) : new ScoreInfo(-1, TimeSpan.Zero));
     }
 }
