@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
@@ -118,7 +119,7 @@ public static class GameHost
         RunFrames(1);
     }
 
-    /// <summary>Mouse onto the InteractableObject Name and the left button for one frame; else an active Button Name is clicked.</summary>
+    /// <summary>Mouse onto the InteractableObject Name and the left button for one frame; else an active Button Name is clicked, or the pointer events are sent to the UI object Name.</summary>
     public static void Click(string Name)
     {
         InteractableObject Target = Builder.Interactables.Find(IO => IO != null && IO.name == Name);
@@ -137,9 +138,25 @@ public static class GameHost
 
         GameObject Found = GameObject.Find(Name);
         Button ButtonFound = Found != null ? Found.GetComponent<Button>() : null;
+        if (ButtonFound == null && Found != null && Found.GetComponent<IPointerDownHandler>() != null)
+        {
+            // A UI object that takes pointer events (a keypad arrow): the pointer enters, presses and leaves it.
+            var Pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+            RunInFrame(() =>
+            {
+                var Enter = Found.GetComponent<IPointerEnterHandler>();
+                var Exit = Found.GetComponent<IPointerExitHandler>();
+                if (Enter != null)
+                    Enter.OnPointerEnter(Pointer);
+                Found.GetComponent<IPointerDownHandler>().OnPointerDown(Pointer);
+                if (Exit != null)
+                    Exit.OnPointerExit(Pointer);
+            });
+            return;
+        }
         if (ButtonFound == null)
         {
-            EngineHost.Output("[host] click: no interactable or active button named " + Name);
+            EngineHost.Output("[host] click: no interactable, active button or pointer target named " + Name);
             return;
         }
         if (IsLocked(Found, "click " + Name))

@@ -115,8 +115,13 @@ public class MenuTests : GameTest
         string Defaults = JsonUtility.ToJson(new GameSettingsData(), true);
         Assert.Equal(Defaults, JsonUtility.ToJson(JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsPath)), true));
 
-        Run("call MainMenuManager.SettingsButtonClick", "wait 0.2", "call SettingsMusicVolumeFrame.Previous");
+        Run("call MainMenuManager.SettingsButtonClick", "wait 0.2");
+        // Down moves through the rows (in name order; music volume is the sixth), Left lowers it and stays on it.
+        for (int Row = 1; Row < 6; Row++)
+            Run("key DownArrow");
+        Run("key LeftArrow", "key LeftArrow", "key RightArrow");
         int Volume = Game.GameSettings.Data.MusicVolume;
+        Assert.Equal(9, Volume);
         Assert.Equal(SoundManager.Instance.MusicVolume, Volume);
         Assert.True(MusicSource.isPlaying);
         Assert.Equal(Volume / 10f, MusicSource.volume, 4);

@@ -17,16 +17,12 @@ public class RoomFrameworkTests : GameTest
         return Field<sbyte[]>(UI.NumericInputManager, "CurrentCode");
     }
 
-    /// <summary>Enters Code into the open numeric window with the arrow keys (digits start at 0).</summary>
+    /// <summary>Enters Code into the open numeric window by clicking each digit's up arrow (digits start at 0).</summary>
     private void EnterCode(string Code)
     {
         for (int i = 0; i < Code.Length; i++)
-        {
             for (int Up = 0; Up < Code[i] - '0'; Up++)
-                Run("key UpArrow");
-            if (i < Code.Length - 1)
-                Run("key RightArrow");
-        }
+                Run("click UpArrow[" + i + "]");
     }
 
     /// <summary>Runs Check while Key is held (the host's `hold` releases before the next command).</summary>
@@ -160,7 +156,8 @@ public class RoomFrameworkTests : GameTest
     {
         State.Sweater = 1;
         Open("Corridor");
-        Run("wait 0.5", "click PictureSymbolIO", "key Return", "wait 0.5", "click OptionsButtons[" + Option + "]", "wait 0.5");
+        // By keys: Return takes the selected option, the first; Right selects the second.
+        Run("wait 0.5", "click PictureSymbolIO", "key Return", "wait 0.5", Option == 1 ? "key RightArrow" : "wait 0", "key Return", "wait 0.5");
 
         var Saved = new FileGameData();
         Assert.Equal(Saves ? GameData.LoadResult.Success : GameData.LoadResult.SaveNotFound, Saved.Load());

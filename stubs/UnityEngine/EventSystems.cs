@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (part: UnityEngine.EventSystems — EventSystem, event data, handler interfaces).
+// Stands in for the Unity engine (part: UnityEngine.EventSystems — EventSystem with arrow-key navigation, event data, handler interfaces).
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -58,6 +58,12 @@ namespace UnityEngine.EventSystems
             if (current != this || !m_Selected) return;
             BaseEventData data = new BaseEventData(this);
             Execute<IUpdateSelectedHandler>(m_Selected, h => h.OnUpdateSelected(data));
+            // The arrow keys move the selection to the selectable in that direction.
+            int x = (Input.GetKeyDown(KeyCode.RightArrow) ? 1 : 0) - (Input.GetKeyDown(KeyCode.LeftArrow) ? 1 : 0);
+            int y = (Input.GetKeyDown(KeyCode.UpArrow) ? 1 : 0) - (Input.GetKeyDown(KeyCode.DownArrow) ? 1 : 0);
+            UI.Selectable from = m_Selected ? m_Selected.GetComponent<UI.Selectable>() : null;
+            UI.Selectable to = from != null && (x != 0 || y != 0) ? from.FindSelectable(x != 0 ? new Vector2(x, 0) : new Vector2(0, y)) : null;
+            if (to != null) SetSelectedGameObject(to.gameObject);
             if (m_Selected && (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter)))
                 Execute<ISubmitHandler>(m_Selected, h => h.OnSubmit(new BaseEventData(this)));
         }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (part: UnityEngine.UI — Graphic, Text, Image, RawImage, Selectable, Button, InputField).
+// Stands in for the Unity engine (part: UnityEngine.UI — Graphic, Text, Image, RawImage, Selectable with its navigation, Button, InputField).
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -62,12 +62,24 @@ namespace UnityEngine.UI
     {
     }
 
+    [Serializable]
+    public struct Navigation
+    {
+        [Flags]
+        public enum Mode { None = 0, Horizontal = 1, Vertical = 2, Automatic = 3 }
+
+        public Mode mode { get; set; }
+    }
+
     public class Selectable : UIBehaviour
     {
         [SerializeField]
         private bool m_Interactable = true;
+        [SerializeField]
+        private Navigation m_Navigation = new Navigation { mode = Navigation.Mode.Automatic };
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public Navigation navigation { get { return m_Navigation; } set { m_Navigation = value; } }
 
         public virtual bool IsInteractable()
         {
@@ -83,6 +95,24 @@ namespace UnityEngine.UI
         public virtual void Select()
         {
             if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
+        }
+
+        // Automatic navigation: the active, interactable selectable nearest in direction dir (one axis),
+        // if this one's mode allows that axis; one at the same spot is in no direction.
+        internal Selectable FindSelectable(Vector2 dir)
+        {
+            if ((m_Navigation.mode & (dir.x != 0 ? Navigation.Mode.Horizontal : Navigation.Mode.Vertical)) == 0) return null;
+            Selectable best = null;
+            float bestScore = 0;
+            foreach (GameObject go in EngineHost.LiveObjects())
+            {
+                Selectable s = go.GetComponent<Selectable>();
+                if (s == null || s == this || !s.IsActive() || !s.IsInteractable() || s.m_Navigation.mode == Navigation.Mode.None) continue;
+                Vector2 v = s.transform.position - transform.position;
+                float dot = dir.x * v.x + dir.y * v.y;
+                if (dot > 0 && dot / v.sqrMagnitude > bestScore) { bestScore = dot / v.sqrMagnitude; best = s; }
+            }
+            return best;
         }
     }
 
