@@ -41,9 +41,15 @@ public static class GameHost
         return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), Product);
     }
 
-    /// <summary>Opens scene or room class Name (null: the title screens) and runs the frame that loads it.</summary>
+    /// <summary>Opens scene or room class Name (null: the title screens) and runs the frame that loads it. Before a room
+    /// it does the main menu's part: loads the save file and enters play.</summary>
     public static void Open(string Name)
     {
+        if (Name != null && typeof(Room).IsAssignableFrom(SceneTable.RootType(Name)))
+        {
+            GameManager.Instance.GameData.Load();
+            GameManager.Instance.EnterInGame();
+        }
         SceneManager.LoadScene(Name ?? SceneTable.TitleScreens);
         EngineHost.RunFrame();
     }

@@ -79,13 +79,6 @@ public class FileGameData : GameData
         byte[] Bytes = new byte[GAME_FILE_SIZE];
         byte[] StoredBytes = GameDataBytes;
 
-        // Nothing read yet (a scene started without the main menu): the stored state is taken
-        // from the file if it holds a valid one.
-        if (Mode == SaveMode.SaveWithoutGameState && StoredBytes == null && CheckGameData())
-        {
-            ReadGameDataFile(out StoredBytes);
-        }
-
         if (Mode == SaveMode.SaveWithoutGameState && StoredBytes != null)
         {
             Array.Copy(StoredBytes, GAME_STATE_OFFSET, Bytes, GAME_STATE_OFFSET, GAME_FILE_SIZE - GAME_STATE_OFFSET);

@@ -115,8 +115,8 @@ public class GameManager : MonoBehaviour
 
     private void FindSceneObjects()
     {
-        // A scene without a room (the main menu after the intro) keeps the last one: the UI that
-        // outlives it still asks whether it is paused.
+        // A scene without a room (one whose room is in another part of the program) keeps the last
+        // one: the UI that outlives it still asks whether it is paused.
         Room SceneRoom = FindObjectOfType<Room>();
         if (SceneRoom != null)
         {

@@ -210,7 +210,7 @@ public class GameState
     }
 
     /// <summary>
-    /// Plays the noises at full volume, see the overload with volume.
+    /// Plays the noises at normal pitch, see the overload with pitch.
     /// </summary>
     public void ProcessDarkHouseNoiseTimers(AudioClip Noise1AudioClip, AudioClip Noise2AudioClip)
     {
@@ -219,10 +219,10 @@ public class GameState
 
     /// <summary>
     /// Counts down the noises' waits (called every frame the room runs, so it stops while paused);
-    /// when a wait ends its noise plays once from a random side at Volume, passed on unchanged to
-    /// the sound manager, and a new random wait starts.
+    /// when a wait ends its noise plays once from a random side at Pitch (negative: backwards), and
+    /// a new random wait starts.
     /// </summary>
-    public void ProcessDarkHouseNoiseTimers(AudioClip Noise1AudioClip, AudioClip Noise2AudioClip, float Volume)
+    public void ProcessDarkHouseNoiseTimers(AudioClip Noise1AudioClip, AudioClip Noise2AudioClip, float Pitch)
     {
         for (int i = 0; i < DarkHouseNoiseTimers.Length; i++)
         {
@@ -242,13 +242,7 @@ public class GameState
                 continue;
             }
 
-            // The looped player is the one that takes a volume; the noise plays only once.
-            AudioSource Source = SoundManager.Instance.PlaySoundLooped(Noise, Volume, Random.Range(-1.0f, 1.0f));
-
-            if (Source != null)
-            {
-                Source.loop = false;
-            }
+            SoundManager.Instance.PlaySound(Noise, Pitch, Random.Range(-1.0f, 1.0f));
         }
     }
     #endregion

@@ -101,9 +101,9 @@ public class Intro_Room : Room {
                 }
                 break;
 
-            // LoadScene is called every frame while SubState stays at 10.
+            // Leaves play for the main menu, as the pause menu's back-to-menu does.
             case 10:
-                LoadScene(Globals.Scenes.MainMenu, TransitionType.None);
+                GameManager.Instance.ExitInGame(false);
                 break;
 
             default:

@@ -137,7 +137,8 @@ public class SoundManager : MonoBehaviour
     private float SoundVolumeFactor { get { return _SoundVolume / 10f; } }
 
     /// <summary>
-    /// Creates the music source; sound sources are created when first needed.
+    /// Creates the music source and takes the saved volumes (the title screens play music before
+    /// anything else reads the settings); sound sources are created when first needed.
     /// </summary>
     private void Awake()
     {
@@ -147,7 +148,11 @@ public class SoundManager : MonoBehaviour
         MusicAudioSource = MusicObject.AddComponent<AudioSource>();
         MusicAudioSource.loop = true;
 
-        ApplyMusicVolume();
+        // Set first: a GameManager created here applies the settings to this manager.
+        _Instance = this;
+        GameSettingsData Saved = GameManager.Instance.GameSettings.Data;
+        MusicVolume = Saved.MusicVolume;
+        SoundVolume = Saved.SoundVolume;
     }
 
     /// <summary>

@@ -622,8 +622,9 @@ public class AlternateRoomTests : GameTest
         Click("SymbolIO", 1);
         Answer(1);
         Assert.True(Shown("[g_correcto]"));
-        Assert.Equal(Globals.Scenes.Island_A, State.SaveRoom);
-        Assert.True(File.Exists(Path.Combine(DataPath, "Game.sav")));
+        var Saved = new FileGameData();
+        Saved.Load();
+        Assert.Equal(Globals.Scenes.Island_A, Saved.GameState.SaveRoom);
     }
 
     [Fact]
@@ -641,5 +642,14 @@ public class AlternateRoomTests : GameTest
         Assert.True(Shown("[final_42]"));
         Assert.Equal(1, Game.GameData.Ending1);
         Assert.Equal(0, Game.GameData.Ending2);
+
+        // Ending 3 in the next start, from a room opened by name: the save file keeps both, and both times count.
+        Restart();
+        PlayEnding3();
+        var Saved = new FileGameData();
+        Saved.Load();
+        Assert.Equal(new byte[] { 1, 1 }, new[] { Saved.Ending1, Saved.Ending3 });
+        foreach (var Board in new[] { Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_1_TIME, Leaderboards_Base.LeaderBoards.LEADERBOARD_ENDING_3_TIME })
+            Assert.True(Find<PlatformLeaderboards>().GetTimes(Board).Single() > TimeSpan.Zero, Board.ToString());
     }
 }

@@ -97,15 +97,14 @@ public class CoreTests : GameTest
         Assert.Equal(Defaults, Snapshot());
     }
 
-    [Theory, InlineData(false), InlineData(true)]
-    public void SavingWithoutTheGameStateKeepsTheStoredOne(bool LoadedFirst)
+    [Fact]
+    public void SavingWithoutTheGameStateKeepsTheStoredOne()
     {
         State.IsThereGameState = true;
         State.Medal = 1;
         Game.GameData.Save(true);
         Restart();
-        if (LoadedFirst)
-            Game.GameData.Load();
+        Game.GameData.Load();
 
         State.Medal = 2;
         Game.GameData.Ending5 = 1;
@@ -126,6 +125,7 @@ public class CoreTests : GameTest
             Game.GameData.Ending1 = Game.GameData.Ending2 = Game.GameData.Ending4 = Game.GameData.Ending5 = Game.GameData.Ending6 = 1;
             State.CurrentPlaythrough = 10;
         }
+        Game.GameData.Save(true);
         uint Playthrough = State.CurrentPlaythrough;
 
         PlayEnding3();
@@ -152,7 +152,6 @@ public class CoreTests : GameTest
     [Fact]
     public void GameTimerCountsOnlyUnpausedPlay()
     {
-        Game.EnterInGame();
         Open("Bedroom_1");
         Run("wait 1");
         System.TimeSpan Played = State.GameTimer.Value;
@@ -173,11 +172,11 @@ public class CoreTests : GameTest
     [Fact]
     public void ATamperedGameTimerBlocksTheUpload()
     {
-        Game.EnterInGame();
-        Run("wait 0.5");
-        typeof(SecureTimeSpan).GetField("_Value", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(State.GameTimer, System.TimeSpan.FromSeconds(1));
-
-        PlayEnding3();
+        PlayEnding3(() =>
+        {
+            Run("wait 0.5");
+            typeof(SecureTimeSpan).GetField("_Value", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(State.GameTimer, System.TimeSpan.FromSeconds(1));
+        });
 
         Assert.True(State.GameTimer.IsTampered);
         Assert.Equal(1, Game.GameData.Ending3);

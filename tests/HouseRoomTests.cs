@@ -265,20 +265,27 @@ public class HouseRoomTests : GameTest
     }
 
     [Theory]
-    [InlineData("LivingRoom_D")]
-    [InlineData("Corridor_D")]
-    [InlineData("LivingRoom2_D")]
-    [InlineData("EntrancesB")]
-    public void DarkHouseNoisesPlayAfterTheirRandomWait(string Scene)
+    [InlineData("LivingRoom_D", 1f)]
+    [InlineData("Corridor_D", -0.75f)]     // backwards
+    [InlineData("LivingRoom2_D", 0.8f)]
+    [InlineData("EntrancesB", 0.9f)]
+    public void DarkHouseNoisesPlayAfterTheirRandomWaitAtTheirRoomsPitch(string Scene, float Pitch)
     {
         State.MasterKey = 1;
         Open(Scene);
+        var Noises = new[] { Field<UnityEngine.AudioClip>(Find<Room>(), "Noise1AudioClip"), Field<UnityEngine.AudioClip>(Find<Room>(), "Noise2AudioClip") };
+        foreach (UnityEngine.AudioClip Noise in Noises)
+            Noise.length = 30;      // still playing when looked at
         Run("wait 5");
         // The shortest wait is 6 s.
         Assert.DoesNotContain(Lines, L => L.StartsWith("[audio]") && L.Contains("Noise"));
         Run("wait 14");
-        Assert.True(Heard("Noise1AudioClip"));
-        Assert.True(Heard("Noise2AudioClip"));
+        foreach (UnityEngine.AudioClip Noise in Noises)
+        {
+            UnityEngine.AudioSource Source = SoundManager.Instance.FindPlayingClipInSoundAudioSources(Noise);
+            Assert.Equal(Pitch, Source.pitch);
+            Assert.Equal(1f, Source.volume);
+        }
     }
 
     [Fact]

@@ -73,6 +73,11 @@ public class MenuTests : GameTest
         Assert.True(State.GameTimer.Value > System.TimeSpan.Zero);
         Run("wait 0.5");
         Assert.Equal("MainMenu", SceneName);
+
+        // Play is left: no in-game UI, the system cursor back, the game timer stopped.
+        Assert.Null(Find<UIManager>());
+        Assert.True(Cursor.visible);
+        Assert.False(Field<bool>(State, "IsGameTimerRunning"));
     }
 
     [Fact]
@@ -132,9 +137,10 @@ public class MenuTests : GameTest
         Assert.Equal(Volume, JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsPath)).MusicVolume);
         Assert.True(Field<CanvasGroup>(Buttons, "Group").interactable);
 
-        // Applied again at the next start.
+        // Applied again at the next start, from the title screens' music on.
         Restart();
-        Open("MainMenu");
+        Open(null);
+        Assert.True(MusicSource.isPlaying);
         Assert.Equal(Volume / 10f, MusicSource.volume, 4);
     }
 

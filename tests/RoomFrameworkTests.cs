@@ -154,13 +154,13 @@ public class RoomFrameworkTests : GameTest
     [InlineData(0, false)]
     public void SaveWindowYesSavesAtTheLocationNoCancels(int Option, bool Saves)
     {
-        State.Sweater = 1;
         Open("Corridor");
+        State.Sweater = 1;     // changed in play, after the save file was read
         // By keys: Return takes the selected option, the first; Right selects the second.
         Run("wait 0.5", "click PictureSymbolIO", "key Return", "wait 0.5", Option == 1 ? "key RightArrow" : "wait 0", "key Return", "wait 0.5");
 
         var Saved = new FileGameData();
-        Assert.Equal(Saves ? GameData.LoadResult.Success : GameData.LoadResult.SaveNotFound, Saved.Load());
+        Assert.Equal(GameData.LoadResult.Success, Saved.Load());
         Assert.Equal(Saves, Saved.GameState.IsThereGameState);
         Assert.Equal(Saves ? 1 : 0, Saved.GameState.Sweater);
         if (Saves)
@@ -175,7 +175,6 @@ public class RoomFrameworkTests : GameTest
     [Fact]
     public void PauseKeyOpensThePauseFreezesTimersAndTheGameTimerAndResumes()
     {
-        Game.EnterInGame();
         Open("OldSchool");      // its first state waits on a 2 s timer
         Run("wait 0.3", "key Escape");
         Room Room = Find<Room>();
@@ -197,7 +196,6 @@ public class RoomFrameworkTests : GameTest
     [Fact]
     public void PauseMenuExitGoesBackToTheMenuAndTheNextGamesTimersRun()
     {
-        Game.EnterInGame();
         Open("OldSchool");
         UIManager InGameUI = UI;
         Run("wait 0.3", "key Escape", "wait 0.2", "call PauseManager.Exit", "wait 0.2", "call BackToMenuWindowManager.ConfirmButtonClick", "wait 0.2");
