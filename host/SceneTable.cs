@@ -1,5 +1,5 @@
-// The start: stands in for the Unity project's scene files (shared/SCENES.md): scene name -> the
-// root component it holds, plus what every room scene holds around its room.
+// The start: stands in for the Unity project's scene files: scene name -> the root component it
+// holds, plus what every room scene holds around its room.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -107,9 +107,9 @@ public class FileGameData : GameData
         {
             File.WriteAllBytes(GameDataPath, FileBytes);
         }
-        catch (Exception e)
+        catch (Exception E)
         {
-            Debug.LogError("Can't write the save file: " + e.Message);
+            Debug.LogError("Can't write the save file: " + E.Message);
             return SaveResult.Error;
         }
 
@@ -132,9 +132,9 @@ public class FileGameData : GameData
         {
             FileBytes = File.ReadAllBytes(GameDataPath);
         }
-        catch (Exception e)
+        catch (Exception E)
         {
-            Debug.LogError("Can't read the save file: " + e.Message);
+            Debug.LogError("Can't read the save file: " + E.Message);
             return LoadResult.Error;
         }
 

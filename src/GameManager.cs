@@ -136,14 +136,7 @@ public class GameManager : MonoBehaviour
     {
         GameSettingsData Data = GameSettings.Data;
 
-        if (Data.FullScreen)
-        {
-            Screen.SetResolution(Data.ResolutionWidth, Data.ResolutionHeight, true);
-        }
-        else
-        {
-            Screen.SetResolution(Data.WindowedResolutionWidth, Data.WindowedResolutionHeight, false);
-        }
+        SettingsFrameBase.ApplyResolution(Data);
 
         SoundManager.Instance.MusicVolume = Data.MusicVolume;
         SoundManager.Instance.SoundVolume = Data.SoundVolume;

@@ -85,9 +85,6 @@ public static class Globals
     public enum BeakerContentsStates : byte
     {
         Empty = 0,
-        Resin = 1,
-        Blood = 2,
-        BloodAndResin = 3,
         Solution_RC_RH = 7
     }
 

@@ -138,7 +138,7 @@ public abstract class SettingsFrameBase : MonoBehaviour
     /// <summary>
     /// Full screen at the full screen resolution, else a window of the windowed size.
     /// </summary>
-    protected static void ApplyResolution(GameSettingsData Data)
+    public static void ApplyResolution(GameSettingsData Data)
     {
         if (Data.FullScreen)
             Screen.SetResolution(Data.ResolutionWidth, Data.ResolutionHeight, true);

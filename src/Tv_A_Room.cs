@@ -5,16 +5,10 @@
 public class Tv_A_Room : Room
 {
     /// <summary>
-    /// Values of GameState.TV.
+    /// Values of GameState.TV that the code names (0: off).
     /// </summary>
     public enum TvStates
     {
-        TurnedOff = 0,
-        TurnedOn = 1,
-        /// <summary>
-        /// The clocks' code has been entered in LivingRoom_A (the code counts only while the TV is
-        /// on).
-        /// </summary>
-        ClocksCodeEntered = 2
+        TurnedOn = 1
     }
 }

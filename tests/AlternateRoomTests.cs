@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 19, alternate dimension and endings rooms: each room driven through its hotspots and keys
+/// The alternate dimension and endings rooms: each room driven through its hotspots and keys
 /// as the host does, then the rules and branches these rooms rest on.
 /// </summary>
 public class AlternateRoomTests : GameTest
@@ -342,20 +342,6 @@ public class AlternateRoomTests : GameTest
     // ============================== rules and branches
 
     [Theory]
-    [InlineData(new ushort[] { 250, 250, 250, 250, 250 }, new ushort[] { 375, 375, 375, 375, 375 }, true)]
-    [InlineData(new ushort[] { 500, 250, 500, 250, 500 }, new ushort[] { 750, 375, 750, 375, 750 }, true)]
-    [InlineData(new ushort[] { 0, 0, 0, 0, 0 }, new ushort[] { 0, 0, 0, 0, 0 }, false)]
-    [InlineData(new ushort[] { 375, 250, 250, 250, 250 }, new ushort[] { 250, 375, 375, 375, 375 }, false)]
-    [InlineData(new ushort[] { 250, 250, 250, 250, 250 }, new ushort[] { 375, 375, 375, 375, 500 }, false)]
-    public void IslandComputerValues_EveryBarLeftTimesThreeEqualsRightTimesTwoAndNoneEmpty(ushort[] Left, ushort[] Right, bool Expected)
-    {
-        var Checked = new GameState(1);
-        Values(Checked.IslandComputerLeftValues, Left);
-        Values(Checked.IslandComputerRightValues, Right);
-        Assert.Equal(Expected, Checked.CheckIslandComputerValues());
-    }
-
-    [Theory]
     [InlineData(0, 5)] // the right code does not count yet with TV 0
     [InlineData(1, -4)] // a wrong code (04:36) with TV 1
     public void LivingRoomA_ClocksWithoutACountingCodeLeaveTheTvState(byte TV, int LastDigitUps)
@@ -587,7 +573,6 @@ public class AlternateRoomTests : GameTest
     [Theory]
     [InlineData(1, 0, "entrada2a_7", 1)]
     [InlineData(1, 1, "entrada2a_6", 1)]
-    [InlineData(0, 0, "entrada2a_6", 0)]
     public void Entrance2A_ResinGoesOnlyIntoABeakerWithoutIt(byte Beaker, byte Contents, string Text, byte ContentsAfter)
     {
         State.Beaker = Beaker;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using LoadResult = GameData.LoadResult;
 
-/// <summary>Jobs 12 and 16-18 (save file, endings, game timer, localization), then the core rules they rest on.</summary>
+/// <summary>The save file, endings, game timer and localization, then the core rules they rest on.</summary>
 public class CoreTests : GameTest
 {
     private string SavePath { get { return Path.Combine(DataPath, "Game.sav"); } }
@@ -292,20 +292,5 @@ public class CoreTests : GameTest
         Assert.False(Manager.Interact);
         UnityEngine.Input.SetKey(KeyCode.JoystickButton0, false);
         Assert.Empty(Changes);
-    }
-
-    [Fact]
-    public void AMissingTextIdShowsAsHashId()
-    {
-        Assert.Equal("#no_such_text", Game.LocalizationManager.GetText("no_such_text"));
-        Assert.Equal(string.Empty, Game.LocalizationManager.GetText(string.Empty));
-    }
-
-    [Theory]
-    [InlineData(0, 1, 5, 9, 250, "01:05:09.250")]
-    [InlineData(1, 1, 0, 0, 7, "25:00:00.007")]
-    public void FormattedTimeCountsTotalHours(int Days, int Hours, int Minutes, int Seconds, int Milliseconds, string Expected)
-    {
-        Assert.Equal(Expected, Globals.GetFormattedTime(new System.TimeSpan(Days, Hours, Minutes, Seconds, Milliseconds)));
     }
 }

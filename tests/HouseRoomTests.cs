@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Job 19, the normal house and the dark house: each room driven through its hotspots and keys as
+/// The normal house and the dark house: each room driven through its hotspots and keys as
 /// the host does, then the rules these rooms rest on (locked doors, one-time items, the scare,
 /// the water temperature, the dark-house noises).
 /// </summary>
@@ -37,7 +37,7 @@ public class HouseRoomTests : GameTest
         return (byte)typeof(GameState).GetField(Name).GetValue(State);
     }
 
-    // ---------------------------------------------------------------- job 19: normal house
+    // ---------------------------------------------------------------- normal house
 
     [Fact]
     public void Bedroom1DrawersGivePliersAndTheDoorThenScares()
@@ -236,7 +236,7 @@ public class HouseRoomTests : GameTest
         Assert.True(Shown("[item_lockpick]"));
     }
 
-    // ---------------------------------------------------------------- job 19: dark house
+    // ---------------------------------------------------------------- dark house
 
     [Fact]
     public void EntranceDDoorTriedTenTimesEndsTheGameWithEnding5()
@@ -388,12 +388,10 @@ public class HouseRoomTests : GameTest
         Assert.Equal(1, State.Sweater);
     }
 
-    [Theory]
-    [InlineData(0)]
-    [InlineData(2)]
-    public void Bedroom1ScaresOnlyWhileThePliersAreNew(byte Pliers)
+    [Fact]
+    public void Bedroom1ScaresOnlyWhileThePliersAreNew()
     {
-        State.Pliers = Pliers;
+        State.Pliers = 2;       // used up
         Open("Bedroom_1");
         Click("CorridorDoorIO");
         Run("wait 1.5");

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-6: title screens, main menu, new game, continue, exit window, settings, extras.</summary>
+/// <summary>The menus: title screens, main menu, new game, continue, exit window, settings, extras.</summary>
 public class MenuTests : GameTest
 {
     /// <summary>A save file holding a saved game (in Room, Medal 1) and ending 4 (each unless turned off), read after a restart.</summary>

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The room framework and its windows (issue 7, jobs 7-11 and 13-15): hotspots, item pop-up and
+/// The room framework and its windows: hotspots, item pop-up and
 /// inventory, numeric and text input, question and save windows, pause, scene transitions and videos;
 /// then the rules they rest on.
 /// </summary>

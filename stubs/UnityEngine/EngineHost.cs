@@ -301,11 +301,9 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineHost.Output("[log] " + message); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Log(message); }
         public static void LogWarning(object message, Object context) { Log(message); }
         public static void LogError(object message) { Log(message); }
-        public static void LogError(object message, Object context) { Log(message); }
     }
 
     public static class Resources

@@ -19,19 +19,18 @@ namespace UnityEngine
     {
         private static readonly HashSet<KeyCode> Held = new HashSet<KeyCode>(), PrevHeld = new HashSet<KeyCode>(), Down = new HashSet<KeyCode>();
         private static readonly HashSet<int> Buttons = new HashSet<int>(), PrevButtons = new HashSet<int>(), ButtonsDown = new HashSet<int>();
-        private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
 
         // Host side: held state for the coming frames.
         public static void SetKey(KeyCode key, bool held) { if (held) Held.Add(key); else Held.Remove(key); }
         public static void SetMouseButton(int button, bool held) { if (held) Buttons.Add(button); else Buttons.Remove(button); }
-        public static void SetAxis(string axisName, float value) { Axes[axisName] = value; }
 
         public static bool GetKey(KeyCode key) { return Held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return Down.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return ButtonsDown.Contains(button); }
-        public static float GetAxis(string axisName) { float v; return Axes.TryGetValue(axisName, out v) ? v : 0f; }
+        // No gamepad is attached: its sticks and triggers rest at 0.
+        public static float GetAxis(string axisName) { return 0f; }
 
         internal static void BeginFrame()
         {
@@ -49,7 +48,6 @@ namespace UnityEngine
         {
             Held.Clear(); PrevHeld.Clear(); Down.Clear();
             Buttons.Clear(); PrevButtons.Clear(); ButtonsDown.Clear();
-            Axes.Clear();
             mousePosition = new Vector3(0, 0, 0);
         }
     }

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         private const int MaxDepth = 10;
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
 
         public static string ToJson(object obj, bool prettyPrint)
         {

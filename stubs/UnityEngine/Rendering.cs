@@ -18,32 +18,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private Dictionary<int, float> m_Floats = new Dictionary<int, float>();
-        private Dictionary<int, Vector4> m_Vectors = new Dictionary<int, Vector4>();
-        private Dictionary<int, Texture> m_Textures = new Dictionary<int, Texture>();
-
         public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
         public Shader shader { get; set; }
 
-        public void SetFloat(int nameID, float value) { m_Floats[nameID] = value; }
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
-        public float GetFloat(int nameID) { float v; return m_Floats.TryGetValue(nameID, out v) ? v : 0f; }
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-        public void SetVector(int nameID, Vector4 value) { m_Vectors[nameID] = value; }
-        public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
-        public Vector4 GetVector(int nameID) { Vector4 v; return m_Vectors.TryGetValue(nameID, out v) ? v : new Vector4(); }
-        public Vector4 GetVector(string name) { return GetVector(Shader.PropertyToID(name)); }
-        public void SetTexture(int nameID, Texture value) { m_Textures[nameID] = value; }
-        public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
-        public Texture GetTexture(int nameID) { Texture v; return m_Textures.TryGetValue(nameID, out v) ? v : null; }
-        public Texture GetTexture(string name) { return GetTexture(Shader.PropertyToID(name)); }
-
-        internal override void AfterClone()
-        {
-            m_Floats = new Dictionary<int, float>(m_Floats);
-            m_Vectors = new Dictionary<int, Vector4>(m_Vectors);
-            m_Textures = new Dictionary<int, Texture>(m_Textures);
-        }
+        // Nothing is drawn, so nothing reads a material's properties: they are not kept.
+        public void SetFloat(int nameID, float value) { }
+        public void SetVector(int nameID, Vector4 value) { }
+        public void SetTexture(int nameID, Texture value) { }
+        public void SetTexture(string name, Texture value) { }
     }
 
     public class Texture : Object
@@ -55,7 +37,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
 
     public class RenderTexture : Texture
@@ -74,7 +55,6 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
     }
 
@@ -111,7 +91,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset { get; set; }
         public Vector2 size { get; set; } = new Vector2(100, 100);
     }
 
@@ -132,8 +111,7 @@ namespace UnityEngine
                 if (col == null || !col.isActiveAndEnabled) continue;
                 Vector3 p = col.transform.position;
                 Vector2 s = col.size;
-                float cx = p.x + col.offset.x, cy = p.y + col.offset.y;
-                if (System.Math.Abs(ray.origin.x - cx) <= s.x / 2 && System.Math.Abs(ray.origin.y - cy) <= s.y / 2) hits.Add(col);
+                if (System.Math.Abs(ray.origin.x - p.x) <= s.x / 2 && System.Math.Abs(ray.origin.y - p.y) <= s.y / 2) hits.Add(col);
             }
             // Nearest first along the ray (+z); later-built colliders first on a tie.
             hits.Reverse();

@@ -13,31 +13,31 @@ namespace UnityEngine.Video
 
         private double m_Time;
         private int m_StartFrame;
-        private AudioSource m_Target;
+        private bool m_Playing;
 
         public VideoClip clip { get; set; }
-        public bool isPlaying { get; private set; }
         public event EventHandler loopPointReached;
 
         public void Play()
         {
             if (clip == null) return;
-            isPlaying = true;
+            m_Playing = true;
             m_Time = 0;
             m_StartFrame = Time.frameCount;
             EngineHost.Output("[video] started " + clip.name);
         }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { m_Playing = false; }
 
-        public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { m_Target = source; }
+        // No decoder: there is no sound track to route to the source.
+        public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
 
         internal override void EngineTick()
         {
-            if (!isPlaying || !enabled || m_StartFrame == Time.frameCount) return;
+            if (!m_Playing || !enabled || m_StartFrame == Time.frameCount) return;
             m_Time += Time.deltaTime;
             if (m_Time < clip.length) return;
-            isPlaying = false;
+            m_Playing = false;
             EngineHost.Output("[video] ended " + clip.name);
             if (loopPointReached == null) return;
             foreach (EventHandler h in loopPointReached.GetInvocationList())
