@@ -130,16 +130,14 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the saved settings: resolution and full screen, volumes, language and XInput.
+    /// Applies the saved settings: resolution and full screen, language and XInput (the sound
+    /// manager takes the volumes when it starts).
     /// </summary>
     private void ApplySettings()
     {
         GameSettingsData Data = GameSettings.Data;
 
         SettingsFrameBase.ApplyResolution(Data);
-
-        SoundManager.Instance.MusicVolume = Data.MusicVolume;
-        SoundManager.Instance.SoundVolume = Data.SoundVolume;
 
         LocalizationManager.Language = Data.Language;
 

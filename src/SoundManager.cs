@@ -148,8 +148,6 @@ public class SoundManager : MonoBehaviour
         MusicAudioSource = MusicObject.AddComponent<AudioSource>();
         MusicAudioSource.loop = true;
 
-        // Set first: a GameManager created here applies the settings to this manager.
-        _Instance = this;
         GameSettingsData Saved = GameManager.Instance.GameSettings.Data;
         MusicVolume = Saved.MusicVolume;
         SoundVolume = Saved.SoundVolume;
