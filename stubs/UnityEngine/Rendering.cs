@@ -18,8 +18,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
-        public Shader shader { get; set; }
+        public Material(Shader shader) { name = shader != null ? shader.name : ""; }
 
         // Nothing is drawn, so nothing reads a material's properties: they are not kept.
         public void SetFloat(int nameID, float value) { }
