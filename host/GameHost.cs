@@ -146,7 +146,17 @@ public static class GameHost
         Button ButtonFound = Found != null ? Found.GetComponent<Button>() : null;
         if (ButtonFound == null && Found != null && Found.GetComponent<IPointerDownHandler>() != null)
         {
-            // A UI object that takes pointer events (a keypad arrow): the pointer enters, presses and leaves it.
+            // A UI object that takes pointer events (a keypad arrow): the pointer enters, presses and leaves it,
+            // unless a CanvasGroup above it takes no clicks (a closed window).
+            for (Transform T = Found.transform; T != null; T = T.parent)
+            {
+                CanvasGroup Group = T.GetComponent<CanvasGroup>();
+                if (Group != null && Group.enabled && !Group.blocksRaycasts)
+                {
+                    EngineHost.Output("[host] click " + Name + ": its window takes no clicks, nothing happens");
+                    return;
+                }
+            }
             var Pointer = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
             RunInFrame(() =>
             {

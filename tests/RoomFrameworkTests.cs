@@ -122,11 +122,14 @@ public class RoomFrameworkTests : GameTest
     {
         State.Document = Document;
         Open("Office");
-        Run("wait 0.5", "click JewelryBoxIO", "wait 0.5");
+        Run("wait 0.5", "click UpArrow[0]", "click JewelryBoxIO", "wait 0.5");
         EnterCode(Code);
         if (!Opens)
             Run("key Backspace");
-        Run("wait 0.5");
+        Run("wait 0.5", "click UpArrow[1]");
+        // The closed keypad takes no clicks, before it opens (its code not set yet) and after it closes.
+        Assert.Equal(Code[1] - '0', EnteredDigits()[1]);
+        Assert.Equal(2, Lines.RemoveAll(L => L.StartsWith("[host] click UpArrow[") && L.EndsWith("its window takes no clicks, nothing happens")));
 
         Assert.Equal(Opens, Shown("[item_battery]"));
         Assert.Equal(!Opens, Shown("[despacho_4]"));
