@@ -110,9 +110,8 @@ public class Bedroom1_Room : Room
             //------------------------------------------------------------  
             case RoomStates.CorridorDoor:
 
-                // The scare runs only while Pliers == 1. Bedroom1Scare is set, but only Pliers is
-                // checked here, so the scare repeats until Pliers changes.
-                if (GameManager.Instance.GameState.Pliers == 1)
+                // The scare runs once, while Pliers == 1 and Bedroom1Scare is still 0.
+                if (GameManager.Instance.GameState.Pliers == 1 && GameManager.Instance.GameState.Bedroom1Scare == 0)
                 {
                     switch (SubState)
                     {
@@ -148,7 +147,7 @@ public class Bedroom1_Room : Room
                     }
                 }
                 
-                // Reached immediately when Pliers is not 1, and after the scare when it is.
+                // Reached immediately when there is no scare, and after the scare when there is.
                 LoadScene(Globals.Scenes.Corridor, Room.TransitionType.Door);
 
                 break;

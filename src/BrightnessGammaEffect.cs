@@ -40,4 +40,13 @@ public class BrightnessGammaEffect : MonoBehaviour
 
         Graphics.Blit(source, destination, this.EffectMaterial);
     }
+
+    // The material is made at run time, so it is destroyed by hand; OnRenderImage makes it again.
+    private void OnDisable()
+    {
+        if (this.EffectMaterial)
+        {
+            DestroyImmediate(this.EffectMaterial);
+        }
+    }
 }

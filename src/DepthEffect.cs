@@ -61,4 +61,13 @@ public class DepthEffect : MonoBehaviour
 
         Graphics.Blit(source, destination, this.RenderMaterial);
     }
+
+    // The material is made at run time, so it is destroyed by hand; OnRenderImage makes it again.
+    private void OnDisable()
+    {
+        if (this.RenderMaterial)
+        {
+            DestroyImmediate(this.RenderMaterial);
+        }
+    }
 }

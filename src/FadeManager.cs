@@ -67,12 +67,12 @@ public class FadeManager : MonoBehaviour, IResettable
             if (NewAlpha == 0)
                 FadeImage.enabled = false;
 
+            // Deshabilitar el componente de Update(), antes del callback por si empieza otro fundido
+            enabled = false;
+
             // ¿Función callback?
             if (Callback != null)
                 Callback();
-
-            // Deshabilitar el componente de Update()
-            enabled = false;
         }
 
         // Avanzar el temporizador según el tiempo de cada frame y la duración indicada

@@ -58,10 +58,17 @@ public class GameSettings
         Debug.Log("Settings.json has been found. Loading it...");
         // Missing fields keep the defaults set by the GameSettingsData constructor, because
         // JsonUtility fills a freshly constructed object.
-        Data = JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsDataPath));
+        try
+        {
+            Data = JsonUtility.FromJson<GameSettingsData>(File.ReadAllText(SettingsDataPath));
+        }
+        catch (System.ArgumentException)
+        {
+            Data = null;
+        }
 
-        // A null result is treated as an unusable file and replaced with defaults, which are saved
-        // straight away.
+        // A null result, or a file that is not valid JSON, is treated as an unusable file and
+        // replaced with defaults, which are saved straight away.
         if (Data == null)
         {
             CreateDefaultSaveFile();

@@ -53,7 +53,7 @@ public class InventoryManager : MonoBehaviour, IResettable
     /// <summary>
     /// Determines if the inventory is forced to be hidden.
     /// </summary>
-    private bool ForcedHidden;
+    public bool ForcedHidden { get; private set; }
 
     /// <summary>
     /// Rect transform of this object.

@@ -165,7 +165,7 @@ public class LivingRoom2_D_Room : Room
                 // If the user has interacted with the living room door
                 if (CheckInteraction(LivingRoomIO) == true)
                 {
-                    LoadScene(Globals.Scenes.Living_Room_2D, TransitionType.None);
+                    LoadScene(Globals.Scenes.LivingRoom_D, TransitionType.None);
                 }
 
                 // If the user has interacted with the stairs

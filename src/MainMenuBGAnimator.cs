@@ -41,6 +41,12 @@ public class MainMenuBGAnimator: MonoBehaviour
         States[5] = new LightningState(this, BGMaterial, Shader.PropertyToID("_Intensity5"));
     }
 
+    void OnDestroy()
+    {
+        // The per-instance copy is not an asset, so it is destroyed with this object.
+        Destroy(BGMaterial);
+    }
+
     void Update()
     {
         for (int i = 0; i < States.Length; i++)

@@ -481,6 +481,8 @@ public class Room : MonoBehaviour
         // Saved so closing the pause menu returns the cursor to the room's own mode.
         PreviousCursorMode = UIManager.Instance.Cursor.CurrentCursorMode;
         UIManager.Instance.Cursor.SetCursorMode(CursorBehaviour.CursorModes.Disabled);
+        // Kept too, so resuming leaves the inventory hidden while a pop-up is still open.
+        bool WasInventoryForcedHidden = UIManager.Instance.InventoryManager.ForcedHidden;
         UIManager.Instance.InventoryManager.ForceHide(true);
 
         GameManager.Instance.TimingManager.IsEnabled = false;
@@ -490,7 +492,7 @@ public class Room : MonoBehaviour
         UIManager.Instance.PauseManager.Show(() =>
         {
             UIManager.Instance.Cursor.SetCursorMode(PreviousCursorMode);
-            UIManager.Instance.InventoryManager.ForceHide(false);
+            UIManager.Instance.InventoryManager.ForceHide(WasInventoryForcedHidden);
 
             GameManager.Instance.TimingManager.IsEnabled = true;
             Cursor.visible = false;

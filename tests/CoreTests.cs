@@ -205,11 +205,13 @@ public class CoreTests : GameTest
 
     // ============================== rules
 
-    [Fact]
-    public void AnEmptySettingsFileIsReplacedWithDefaults()
+    [Theory]
+    [InlineData("")]
+    [InlineData("{\"Language\": 1,")]     // cut short
+    public void AnEmptyOrBrokenSettingsFileIsReplacedWithDefaults(string Contents)
     {
         string SettingsPath = Path.Combine(DataPath, "Settings.json");
-        File.WriteAllText(SettingsPath, "");
+        File.WriteAllText(SettingsPath, Contents);
 
         Open("MainMenu");
 

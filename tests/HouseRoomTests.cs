@@ -316,6 +316,10 @@ public class HouseRoomTests : GameTest
         Assert.Equal(2, State.MedalPiece2);
         Assert.Equal(0, State.BeakerContents);
         Assert.Equal(2, State.Beaker);
+
+        CloseItem();
+        Click("LivingRoomIO");
+        Assert.Equal("LivingRoom_D", SceneName);
     }
 
     [Fact]
@@ -388,15 +392,18 @@ public class HouseRoomTests : GameTest
         Assert.Equal(1, State.Sweater);
     }
 
-    [Fact]
-    public void Bedroom1ScaresOnlyWhileThePliersAreNew()
+    [Theory]
+    [InlineData(2, 0)]      // pliers used up
+    [InlineData(1, 2)]      // the scare has already run
+    public void Bedroom1ScaresOnlyWhileThePliersAreNew(byte Pliers, byte Scare)
     {
-        State.Pliers = 2;       // used up
+        State.Pliers = Pliers;
+        State.Bedroom1Scare = Scare;
         Open("Bedroom_1");
         Click("CorridorDoorIO");
         Run("wait 1.5");
         Assert.False(Heard("JumpScareAudioClip"));
-        Assert.Equal(0, State.Bedroom1Scare);
+        Assert.Equal(Scare, State.Bedroom1Scare);
         Assert.Equal("Corridor", SceneName);
     }
 

@@ -230,6 +230,18 @@ public class RoomFrameworkTests : GameTest
     }
 
     [Fact]
+    public void AFadeStartedByAFadesCallbackRunsToItsEnd()
+    {
+        Open("Corridor");
+        FadeManager Fader = UI.FadeManager;
+        Fader.SetFade(1f, () => Fader.SetFade(0f));
+        Run("wait 1.5");
+        Image Fade = Fader.GetComponent<Image>();
+        Assert.False(Fade.enabled);
+        Assert.Equal(0f, Fade.color.a);
+    }
+
+    [Fact]
     public void TransitionNoneLoadsAtOnce()
     {
         Open("LivingRoom_A");

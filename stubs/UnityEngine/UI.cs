@@ -170,6 +170,9 @@ namespace UnityEngine.UI
 
         protected void SelectAll() { m_AllSelected = true; }
 
+        // Ends the edit; a field here is focused while it is selected, so it gives up the selection.
+        public void DeactivateInputField() { if (isFocused) EventSystem.current.SetSelectedGameObject(null); }
+
         protected void UpdateLabel()
         {
             if (m_TextComponent != null) m_TextComponent.text = m_Text;

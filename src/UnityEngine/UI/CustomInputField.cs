@@ -17,14 +17,18 @@ namespace UnityEngine.UI
                 return;
 
             bool consumedEvent = false;
-            // Drains the whole event queue this frame; a KeyDown sets the flag even if KeyPressed
-            // changes no text.
+            // Drains the event queue this frame, until a key finishes the edit; a KeyDown sets the
+            // flag even if KeyPressed changes no text.
             while (Event.PopEvent(m_ProcessingEvent))
             {
                 if (m_ProcessingEvent.rawType == EventType.KeyDown)
                 {
                     consumedEvent = true;
-                    KeyPressed(m_ProcessingEvent);
+                    if (KeyPressed(m_ProcessingEvent) == EditState.Finish)
+                    {
+                        DeactivateInputField();
+                        break;
+                    }
                 }
 
                 var eventType = m_ProcessingEvent.type;
