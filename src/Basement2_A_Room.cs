@@ -27,7 +27,7 @@ public class Basement2_A_Room: Room
 
 	private RoomStates RoomState;
 
-    private AnimatedBgPlayer Basemente2_APlayer;
+    private AnimatedBgPlayer Basement2_APlayer;
     private AnimatedBgPlayer ComputerOffPlayer;
 
     private AudioSource FansAudioSource;
@@ -39,7 +39,7 @@ public class Basement2_A_Room: Room
     {
         base.EnterRoom();
 
-        Basemente2_APlayer = Basement2_ABGImage.GetComponent<AnimatedBgPlayer>();
+        Basement2_APlayer = Basement2_ABGImage.GetComponent<AnimatedBgPlayer>();
         ComputerOffPlayer = ComputerOffBGImage.GetComponent<AnimatedBgPlayer>();
 
         SoundManager.Instance.SetMusicAttenuation(0f);
@@ -58,12 +58,12 @@ public class Basement2_A_Room: Room
                 if (GameManager.Instance.GameState.Medal > 2)
                 {
                     ShowImage(ComputerOnFarBGImage);
-                    Basemente2_APlayer.Stop();
+                    Basement2_APlayer.Stop();
                     SetLocalizedDescriptionText("sotano_5");
                 }
                 else
                 {
-                    Basemente2_APlayer.Play();
+                    Basement2_APlayer.Play();
                     SetLocalizedDescriptionText("sotano_2");
                 }
 

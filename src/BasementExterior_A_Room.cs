@@ -46,7 +46,7 @@ public class BasementExterior_A_Room: Room
 
                 SetLocalizedDescriptionText("basement_exterior_1");
 
-                // BasemenDoor
+                // BasementDoor
                 if (CheckInteraction(BasementDoorIO))
                 {
                     LoadScene(Globals.Scenes.Basement2_A, TransitionType.Door);

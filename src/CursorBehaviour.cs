@@ -437,7 +437,7 @@ public class CursorBehaviour : MonoBehaviour, IResettable
     }
 
     /// <summary>
-    /// Callback to INputManager.OnInputMethodChange
+    /// Callback to InputManager.OnInputMethodChange
     /// </summary>
     private void OnInputMethodChange(InputManager.InputMethods InputMethod)
     {

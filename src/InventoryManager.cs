@@ -48,7 +48,7 @@ public class InventoryManager : MonoBehaviour, IResettable
     /// <summary>
     /// Old inventory value (to properly perform the show animation).
     /// </summary>
-    private float OldHideValue;
+    private float OldShowValue;
 
     /// <summary>
     /// Determines if the inventory is forced to be hidden.
@@ -318,7 +318,7 @@ public class InventoryManager : MonoBehaviour, IResettable
         DefaultYPosition = Rect.anchoredPosition.y;
 
         // Set the old value to 1.
-        OldHideValue = 1.0f;
+        OldShowValue = 1.0f;
 
         // Initialize the the show process.
         ProcessShow();
@@ -337,7 +337,7 @@ public class InventoryManager : MonoBehaviour, IResettable
         }
 
         // If the inventory value has changed...
-		if (ShowValue != OldHideValue)
+		if (ShowValue != OldShowValue)
 		{
             // Update the alpha and vertical offset of the the group.
 			Group.alpha = ShowValue;
@@ -346,7 +346,7 @@ public class InventoryManager : MonoBehaviour, IResettable
 			Rect.anchoredPosition = new Vector2(0.0f, DefaultYPosition + (1.0f - ShowValue) * HideAnimationOffset);
 
             // Refresh the old value.
-			OldHideValue = ShowValue;
+			OldShowValue = ShowValue;
 		}
 	}
 
@@ -363,7 +363,7 @@ public class InventoryManager : MonoBehaviour, IResettable
         if (Value)
         {
             // Force the value to appear hidden.
-            OldHideValue = 1.0f;
+            OldShowValue = 1.0f;
 
             // Update the alpha and vertical offset.
             Group.alpha = 0.0f;

@@ -273,21 +273,21 @@ public class Room : MonoBehaviour
 
     /// <summary>
     /// Codes, length and default code are passed straight to the numeric window; the callback is
-    /// optional and gets whether the code matched plus the entered code.
+    /// optional and gets the index of the matching code (-1 for none) plus the entered code.
     /// </summary>
     protected void ShowNumericInput(NumericInputManager.InputModes InputMode, NumericInputManager.CodeInfo[] Codes, int CodeLength, sbyte[] DefaultCode, NumericInputManager.ExitWindowDelegate ExitWindowCallback)
     {
         LockRoomInteraction = true;
         UIManager.Instance.InventoryManager.ForceHide(true);
 
-        UIManager.Instance.NumericInputManager.Show(InputMode, Codes, CodeLength, DefaultCode, (IsCodeCorrect, EnteredCode) =>
+        UIManager.Instance.NumericInputManager.Show(InputMode, Codes, CodeLength, DefaultCode, (CorrectCodeIndex, EnteredCode) =>
         {
             LockRoomInteraction = false;
             UIManager.Instance.InventoryManager.ForceHide(false);
 
             if (ExitWindowCallback != null)
             {
-                ExitWindowCallback(IsCodeCorrect, EnteredCode);
+                ExitWindowCallback(CorrectCodeIndex, EnteredCode);
             }
         });
     }

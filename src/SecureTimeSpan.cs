@@ -25,12 +25,12 @@ public class SecureTimeSpan
             Check();
             RandomSeed = GetRandomULong();
             _Value = value;
-            _Value2 = Obfuscate(value);
+            _ObfuscatedValue = Obfuscate(value);
         }
     }
     private TimeSpan _Value;
 
-    private ulong _Value2;
+    private ulong _ObfuscatedValue;
 
     private ulong RandomSeed;
 
@@ -39,14 +39,14 @@ public class SecureTimeSpan
         _IsTampered = false;
         RandomSeed = GetRandomULong();
         _Value = TimeSpan.Zero;
-        _Value2 = Obfuscate(_Value);
+        _ObfuscatedValue = Obfuscate(_Value);
     }
     
     private void Check()
     {
-        ulong _Value3 = Obfuscate(_Value);
+        ulong Expected = Obfuscate(_Value);
         
-        if (_Value3 != _Value2)
+        if (Expected != _ObfuscatedValue)
         {
             _IsTampered = true;
         }
@@ -60,13 +60,13 @@ public class SecureTimeSpan
     /// </summary>
     private ulong Obfuscate(TimeSpan Value)
     {
-        ulong _Value3 = (ulong)Value.Ticks;
-        ulong _Value4 = (_Value3 & 0x0000ff0000000000) << 16 | (_Value3 & 0x000000000000ff00) << 40 | (_Value3 & 0xff00000000000000) >> 16 | (_Value3 & 0x00000000000000ff) << 32 | (_Value3 & 0x00ff000000000000) >> 24 | (_Value3 & 0x00000000ff000000) >> 8 | (_Value3 & 0x000000ff00000000) >> 24 | (_Value3 & 0x0000000000ff0000) >> 16;
+        ulong Ticks = (ulong)Value.Ticks;
+        ulong Result = (Ticks & 0x0000ff0000000000) << 16 | (Ticks & 0x000000000000ff00) << 40 | (Ticks & 0xff00000000000000) >> 16 | (Ticks & 0x00000000000000ff) << 32 | (Ticks & 0x00ff000000000000) >> 24 | (Ticks & 0x00000000ff000000) >> 8 | (Ticks & 0x000000ff00000000) >> 24 | (Ticks & 0x0000000000ff0000) >> 16;
 
-        _Value4 ^= k;
-        _Value4 ^= RandomSeed;
+        Result ^= k;
+        Result ^= RandomSeed;
 
-        return _Value4;
+        return Result;
     }
 
     System.Random rnd = new System.Random();

@@ -136,16 +136,16 @@ public class TextBoxManager : MonoBehaviour, IResettable
         if (ForcedHidden)
             return;
 
-        float HideAlpha = InputManager.Instance.HideTextBox;
+        float HideValue = InputManager.Instance.HideTextBox;
 
         // A hide value of 0.5 with the default offset of 50 gives alpha 0.5 and moves the box 25
         // units below its starting height.
-        if (HideAlpha != OldHideValue)
+        if (HideValue != OldHideValue)
         {
-            Group.alpha = 1.0f - HideAlpha;
-            Rect.anchoredPosition = new Vector2(0.0f, DefaultYPosition - (HideAlpha * HideAnimationOffset));
+            Group.alpha = 1.0f - HideValue;
+            Rect.anchoredPosition = new Vector2(0.0f, DefaultYPosition - (HideValue * HideAnimationOffset));
 
-            OldHideValue = HideAlpha;
+            OldHideValue = HideValue;
         }
     }
 
