@@ -117,9 +117,9 @@ public class Corridor_A_Room : Room
                             // The callback adds one instead of setting a value, so it assumes
                             // SubState is still 3 when it fires. For example, 2 → 3 now, then 3 →
                             // 4 after 2.5 seconds.
-                            GameManager.Instance.TimingManager.NewTimer(2.5f, new System.Action(() => {
+                            GameManager.Instance.TimingManager.NewTimer(2.5f, () => {
                                 SubState += 1;
-                            }));
+                            });
                             // Moves to waiting step 3 right away, so this frame's swap of images
                             // and the new timer happen only once.
                             SubState += 1;
@@ -158,9 +158,9 @@ public class Corridor_A_Room : Room
                             SoundManager.Instance.SetMusicAttenuation(0f);
                             CanPause = false;
                             CrashAudioSource = SoundManager.Instance.PlaySoundLooped(CrashAudioClip);
-                            GameManager.Instance.TimingManager.NewTimer(2f, new System.Action(() => {
+                            GameManager.Instance.TimingManager.NewTimer(2f, () => {
                                 SubState += 1;
-                            }));
+                            });
                             // Set to exactly 1 rather than incremented, because SubState can
                             // arrive with any value.
                             SubState = 1;
@@ -209,9 +209,9 @@ public class Corridor_A_Room : Room
                             default:
                                 SetLocalizedInteractionText("omg_wtf_1", CursorBehaviour.CursorModes.Disabled, false);
                                 CanPause = false;
-                                GameManager.Instance.TimingManager.NewTimer(2f, new System.Action(() => {
+                                GameManager.Instance.TimingManager.NewTimer(2f, () => {
                                     SubState += 1;
-                                }));
+                                });
                                 SubState = 5;
                                 break;
                         }
@@ -305,9 +305,9 @@ public class Corridor_A_Room : Room
                             SetInteractionText("...", CursorBehaviour.CursorModes.Disabled, false);
                             SoundManager.Instance.PlaySound(BellAudioClip);
                             CanPause = false;
-                            GameManager.Instance.TimingManager.NewTimer(BellAudioClip.length, new System.Action(() => {
+                            GameManager.Instance.TimingManager.NewTimer(BellAudioClip.length, () => {
                                 SubState += 1;
-                            }));
+                            });
                             SubState = 9;
                             break;
                     }

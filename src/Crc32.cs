@@ -43,7 +43,7 @@ public class Crc32
         for (int i = offset; i < offset + length; ++i)
         {
             byte index = (byte)(((crc) & 0xff) ^ bytes[i]);
-            crc = (uint)((crc >> 8) ^ table[index]);
+            crc = (crc >> 8) ^ table[index];
         }
         return ~crc;
     }

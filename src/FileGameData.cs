@@ -77,11 +77,10 @@ public class FileGameData : GameData
     protected override SaveResult SaveGameData(SaveMode Mode)
     {
         byte[] Bytes = new byte[GAME_FILE_SIZE];
-        byte[] StoredBytes = GameDataBytes;
 
-        if (Mode == SaveMode.SaveWithoutGameState && StoredBytes != null)
+        if (Mode == SaveMode.SaveWithoutGameState && GameDataBytes != null)
         {
-            Array.Copy(StoredBytes, GAME_STATE_OFFSET, Bytes, GAME_STATE_OFFSET, GAME_FILE_SIZE - GAME_STATE_OFFSET);
+            Array.Copy(GameDataBytes, GAME_STATE_OFFSET, Bytes, GAME_STATE_OFFSET, GAME_FILE_SIZE - GAME_STATE_OFFSET);
         }
         else
         {

@@ -137,7 +137,7 @@ public class IslandComputer_A_Room : Room {
     private void MoveUp() {
         // Limited to 1000; from 875 one step gives exactly 1000, the maximum.
         if (Values[CurrentSelectionIndex] < 1000) {
-            Values[CurrentSelectionIndex] += (ushort)125;
+            Values[CurrentSelectionIndex] += 125;
         }
 
         PlayBeepSound();
@@ -152,7 +152,7 @@ public class IslandComputer_A_Room : Room {
         // Keeps the unsigned value from wrapping below zero, as long as values stay multiples of
         // 125.
         if (Values[CurrentSelectionIndex] > 0) {
-            Values[CurrentSelectionIndex] -= (ushort)125;
+            Values[CurrentSelectionIndex] -= 125;
         }
 
         PlayBeepSound();
