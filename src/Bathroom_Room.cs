@@ -281,7 +281,7 @@ public class Bathroom_Room : Room
                                 // The beaker branch opens only while the beaker is held (Beaker ==
                                 // 1) and its contents are not already 7. Value 7 is the contents
                                 // this sink writes in case 4.
-                                if (GameManager.Instance.GameState.Beaker == 1 && GameManager.Instance.GameState.BeakerContents != 7)
+                                if (GameManager.Instance.GameState.Beaker == 1 && GameManager.Instance.GameState.BeakerContents != (byte) Globals.BeakerContentsStates.Solution_RC_RH)
                                 {
                                     SubState = 2;
                                 }
@@ -359,7 +359,7 @@ public class Bathroom_Room : Room
                                 GetItem(ItemsData.ItemIDs.BeakerAdhesive);
                                 // Setting contents to 7 stops the beaker branch in case 1 from
                                 // opening again on later visits.
-                                GameManager.Instance.GameState.BeakerContents = 7;
+                                GameManager.Instance.GameState.BeakerContents = (byte) Globals.BeakerContentsStates.Solution_RC_RH;
 
                                 WaterAudioSource.Stop();
                                 WaterAudioSource = null;
@@ -383,7 +383,7 @@ public class Bathroom_Room : Room
                                 GameManager.Instance.GameState.MedalPiece1 = 2;
                                 GameManager.Instance.GameState.MedalPiece2 = 2;
                                 GameManager.Instance.GameState.Medal = 1;
-                                GameManager.Instance.GameState.BeakerContents = 0;
+                                GameManager.Instance.GameState.BeakerContents = (byte) Globals.BeakerContentsStates.Empty;
                                 GameManager.Instance.GameState.Beaker = 2;
 
                                 GetItem(ItemsData.ItemIDs.Medal);

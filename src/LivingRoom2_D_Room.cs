@@ -227,7 +227,7 @@ public class LivingRoom2_D_Room : Room
                     // With the second piece held and BeakerContents at 7, both pieces become the
                     // medal at once: both pieces go to 2, Medal to 1, the beaker is emptied and
                     // marked used.
-                    if (GameManager.Instance.GameState.BeakerContents == 7)
+                    if (GameManager.Instance.GameState.BeakerContents == (byte) Globals.BeakerContentsStates.Solution_RC_RH)
                     {
                         SetLocalizedInteractionText("dorm2_16");
                         if (Interact() == true)
@@ -235,7 +235,7 @@ public class LivingRoom2_D_Room : Room
                             GameManager.Instance.GameState.MedalPiece1 = 2;
                             GameManager.Instance.GameState.MedalPiece2 = 2;
                             GameManager.Instance.GameState.Medal = 1;
-                            GameManager.Instance.GameState.BeakerContents = 0;
+                            GameManager.Instance.GameState.BeakerContents = (byte) Globals.BeakerContentsStates.Empty;
                             GameManager.Instance.GameState.Beaker = 2;
                             GetItem(ItemsData.ItemIDs.Medal);
 
