@@ -40,9 +40,9 @@ public class AlternateRoomTests : GameTest
         Run("wait 0.3", "click OptionsButtons[" + Option + "]", "wait 0.3");
     }
 
-    private static bool Active(Room Owner, string Image)
+    private static bool Active(Room Owner, string Name)
     {
-        return Field<Image>(Owner, Image).gameObject.activeSelf;
+        return Field<Image>(Owner, Name).gameObject.activeSelf;
     }
 
     private int Count(string Text)
@@ -219,8 +219,7 @@ public class AlternateRoomTests : GameTest
         Open("Bedroom2_A");
         Click("AlarmClockIO");
         Assert.True(Shown("[dorm2a_9]"));
-        var Room2 = Find<Bedroom2_A_Room>();
-        var Alarm = Field<UnityEngine.AudioClip>(Room2, "AlarmClockAudioClip");
+        var Alarm = Field<UnityEngine.AudioClip>(Find<Bedroom2_A_Room>(), "AlarmClockAudioClip");
         Assert.NotNull(SoundManager.Instance.FindPlayingClipInSoundAudioSources(Alarm));
         Enter();
         Assert.Equal(1, State.AlarmClock);

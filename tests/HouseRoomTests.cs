@@ -444,7 +444,7 @@ public class HouseRoomTests : GameTest
         Assert.True(Shown("[item_small_key]"));
         CloseItem();
         // No level yet: the inventory help follows the pop-up.
-        Assert.Equal("Open", Field<object>(Find<InventoryHelpManager>(), "WindowState").ToString());
+        Assert.Equal("Open", WindowState(Find<InventoryHelpManager>()));
         CloseItem();
 
         // Taken: the hotspot is gone and the clock says so.
