@@ -1,4 +1,4 @@
-// The start: the engine player's part. Installs the scene table, the prefabs and the platform back
+// The host: the engine player's part. Installs the scene table, the prefabs and the platform back
 // ends into the engine stand-in, opens the first scene and plays the commands read from input.
 using System;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The start: `dotnet run --project host [-- NAME]` opens the title screens (or scene/room class NAME)
+// The host: `dotnet run --project host [-- NAME]` opens the title screens (or scene/room class NAME)
 // and plays the commands read from standard input.
 using System;
 

@@ -1,4 +1,4 @@
-// The start: stands in for the Unity project's scene files: scene name -> the root component it
+// The host: stands in for the Unity project's scene files: scene name -> the root component it
 // holds, plus what every room scene holds around its room.
 using System;
 using System.Collections.Generic;

@@ -270,7 +270,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static float s_DeltaTime = 1f / 30f, s_Time;
+        internal static float s_DeltaTime = EngineHost.FrameTime, s_Time;
         internal static int s_FrameCount;
         public static float deltaTime { get { return s_DeltaTime; } }
         public static float unscaledDeltaTime { get { return s_DeltaTime; } }
